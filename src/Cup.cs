@@ -2,6 +2,17 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 
+/// <summary>
+/// The cup slots, from left to right.
+/// </summary>
+public enum LOCATIONS {
+	FAR_LEFT,
+	LEFT,
+	MIDDLE,
+	RIGHT,
+	FAR_RIGHT
+}
+
 public class Cup : MonoBehaviour {
 
 	public LOCATIONS location;

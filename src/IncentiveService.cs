@@ -145,6 +145,7 @@ public class IncentiveService : MonoBehaviour
         
         ShowParticleEffect();
         CheckToUnlockCharacter();
+        StartCoroutine(UpdateRuby());
     }
 
     private void ShowParticleEffect()

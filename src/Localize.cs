@@ -185,10 +185,7 @@ public class Localize : MonoBehaviour
 
     public string GetTextWithVariableKey(string key)
     {
-        // Always returns the name "key" rather than the argument's value, because the lambda
-        // captures the parameter itself.
-        string memberName = GetMemberName(() => key);
-        return currentLanguageKeyPair [memberName];
+        return currentLanguageKeyPair [key];
     }
 
     public string GetTextValue(string key)

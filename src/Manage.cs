@@ -1,10 +1,5 @@
 using System.Collections;
 using System.Linq.Expressions;
-using com.ralvetro.generic;
-using com.ralvetro.gamedevkit;
-using com.ralvetro.gamedevkit.analytics;
-using com.ralvetro.generic.purchase;
-using com.ralvetro.generic.purchase.model;
 using com.ralvetro.services.Analytics;
 using DG.Tweening;
 using UnityEngine;

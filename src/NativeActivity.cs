@@ -1,6 +1,15 @@
 using UnityEngine;
 
 /// <summary>
+/// The permissions that NativeActivity asks for, each named exactly like Android's constant.
+/// </summary>
+public enum AndroidPermission
+{
+    READ_EXTERNAL_STORAGE,
+    WRITE_EXTERNAL_STORAGE
+}
+
+/// <summary>
 /// Bridges to a Java plugin for Android runtime permissions; results come back through the three
 /// static events.
 /// </summary>

@@ -332,6 +332,8 @@ public class Notification : TimeScaleIndependentUpdate
                     GlobalData.isInGamePlay = false;
                     GlobalData.isInGameOver = false;
                     GlobalData.isInTutorial = false;
+                    GlobalData.isInPause = false;
+                    isOpened = false;
                     Navigation.Instance.LoadLevel(Navigation.LEVEL.GAMEPLAY);
                 }
                 break;

@@ -1,16 +1,8 @@
-using com.ralvetro.GameSettings;
-using com.ralvetro.rotation;
-using com.ralvetro.services.Service;
-using com.ralvetro.services.Service.Animation;
 using System.Collections.Generic;
 using UnityEngine;
-using AD;
-using com.ralvetro.ui.PopUp.PopUpManager;
 using Soomla.Store;
 using UnityEngine.UI;
 using ScrollRectSnapSpace;
-using com.ralvetro.GameSettings.Vector;
-using com.ralvetro.services.AnimationCurves;
 
 public class PurchaseSceneManager : MonoBehaviour
 {

@@ -1,17 +1,6 @@
 using UnityEngine;
-using com.ralvetro.GameSettings;
-using com.ralvetro.GameSettings.ResourcesPath;
-using com.ralvetro.ui.PopUp.PopUpManager;
-using com.ralvetro.ui.ObjectPooler;
-using com.ralvetro.Constants;
-using com.ralvetro.services.Service;
-using com.ralvetro.services.Service.Animation;
-using AlertPopup;
-using com.ralvetro.Service.Locale;
-using com.ralvetro.services.AnimationCurves;
 using System.Linq.Expressions;
 using com.ralvetro.services.Analytics;
-using com.ralvetro.Constants.Analytics;
 
 public class RateApp : MonoBehaviour
 {

@@ -1,13 +1,5 @@
 using UnityEngine;
-using com.ralvetro.GameSettings;
-using com.ralvetro.ui.PopUp.PopUpManager;
-using com.ralvetro.ui.ObjectPooler;
-using com.ralvetro.Constants;
-using com.ralvetro.services.Service;
-using com.ralvetro.services.Service.Animation;
-using DG.Tweening.Plugins.Options;
 using DG.Tweening;
-using com.ralvetro.services.AnimationCurves;
 
 public class ScoreManager : MonoBehaviour 
 {

@@ -4,13 +4,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using System;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using com.ralvetro.GameSettings;
-using com.ralvetro.services.Service.ShareService.ShareService;
-using com.ralvetro.Service.Locale;
 using System.Linq.Expressions;
-using com.ralvetro.ui.PopUp.PopUpManager;
-using com.ralvetro.services.Service;
 
 public class SocialService : MonoBehaviour 
 {

@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.ralvetro.GameSettings;
 using UnityEngine.SceneManagement;
-using com.ralvetro.ui.PopUp.PopUpManager;
 using UnityEngine.UI;
-using com.ralvetro.services.Service;
 using System;
 
 public class SoundManager : MonoBehaviour 

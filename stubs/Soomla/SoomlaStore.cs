@@ -1,0 +1,43 @@
+// Stands in for Soomla Store: the catalogue, restore and billing. Its billing answers unpaid.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Soomla.Store
+{
+	public static class SoomlaStore
+	{
+		internal static Dictionary<string, SoomlaEntity> Items = new Dictionary<string, SoomlaEntity>();
+
+		public static bool Initialized { get; private set; }
+
+		public static void Initialize(IStoreAssets assets)
+		{
+			foreach (VirtualCurrency c in assets.GetCurrencies()) Items[c.ID] = c;
+			foreach (VirtualGood g in assets.GetGoods()) Items[g.ID] = g;
+			Initialized = true;
+			StoreEvents.OnSoomlaStoreInitialized();
+		}
+
+		public static void RestoreTransactions()
+		{
+			StoreEvents.OnRestoreTransactionsStarted();
+			foreach (SoomlaEntity item in Items.Values)
+			{
+				if (item is LifetimeVG && PlayerPrefs.GetInt(Billing.PaidKey + item.ID) == 1)
+				{
+					Debug.Log("Store: restored " + item.ID);
+					StoreInventory.GiveItem(item.ID, 1);
+				}
+			}
+			StoreEvents.OnRestoreTransactionsFinished(true);
+		}
+	}
+
+	// The market's answer. Unpaid unless a test's own code sets AnswerPaid.
+	public static class Billing
+	{
+		public static bool AnswerPaid;
+
+		internal const string PaidKey = "soomla.paid.";
+	}
+}

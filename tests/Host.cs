@@ -1,0 +1,34 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays a command script in the host, as a player would, with a fresh data folder unless one is
+/// given, and returns what it printed.
+/// </summary>
+static class Host {
+	public static string NewData () {
+		return Directory.CreateTempSubdirectory ("cups").FullName;
+	}
+
+	public static string Play (string script, string data = null, int seed = 1) {
+		ProcessStartInfo start = new ProcessStartInfo ("dotnet") {
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+		};
+		foreach (string arg in new[] { Path.Combine (AppContext.BaseDirectory, "Host.dll"), "--data", data ?? NewData (), "--seed", seed.ToString () }) {
+			start.ArgumentList.Add (arg);
+		}
+		using (Process process = Process.Start (start)) {
+			process.StandardInput.Write (script.Replace ("; ", "\n") + "\n");
+			process.StandardInput.Close ();
+			string output = process.StandardOutput.ReadToEnd ();
+			process.WaitForExit ();
+			Assert.DoesNotContain ("Error", output);
+			return output;
+		}
+	}
+}
