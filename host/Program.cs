@@ -108,9 +108,9 @@ public static class Program {
 			Frames (1);
 			return;
 		}
-		Button button = g.GetComponent<Button> ();
-		if (button == null || !button.enabled || !button.interactable || !Visible (g)) {
-			throw new ArgumentException (g.name + " can't be clicked");
+		if (!Clickable (g)) {
+			Console.WriteLine (g.name + " can't be clicked now");
+			return;
 		}
 		foreach (IPointerDownHandler handler in g.GetComponents<IPointerDownHandler> ()) {
 			handler.OnPointerDown (new PointerEventData ());
@@ -118,7 +118,25 @@ public static class Program {
 		foreach (IPointerUpHandler handler in g.GetComponents<IPointerUpHandler> ()) {
 			handler.OnPointerUp (new PointerEventData ());
 		}
-		button.onClick.Invoke ();
+		g.GetComponent<Button> ().onClick.Invoke ();
+	}
+
+	/// <summary>
+	/// An enabled, interactable button in sight, not behind the loading fade, a popup or the update
+	/// notice, whose panels catch the pointer.
+	/// </summary>
+	static bool Clickable (GameObject g) {
+		Button button = g.GetComponent<Button> ();
+		if (button == null || !button.enabled || !button.interactable || !Visible (g)) {
+			return false;
+		}
+		foreach (string cover in new[] { "NavigationCanvas", "NotificationCanvas", "UpdateInfo" }) {
+			GameObject top = GameObject.Find (cover);
+			if (top != null) {
+				return g.transform.IsChildOf (top.transform);
+			}
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -183,12 +201,11 @@ public static class Program {
 		foreach (GameObject g in Engine.Objects.Where (Visible)) {
 			Text text = g.GetComponent<Text> ();
 			TextMesh mesh = g.GetComponent<TextMesh> ();
-			Button button = g.GetComponent<Button> ();
 			if (text != null || mesh != null) {
 				string name = g.name == "Text" ? g.transform.parent.parent.name + " price" : g.name;
 				Console.WriteLine (name + ": " + (text != null ? text.text : mesh.text).Replace ("\n", "\\n"));
 			}
-			if (button != null && button.enabled && button.interactable || g.GetComponent<ButtonSprite> () != null) {
+			if (Clickable (g) || g.GetComponent<ButtonSprite> () != null) {
 				buttons.Add (g.name);
 			}
 			if (g.GetComponent<Cup> () != null) {

@@ -26,6 +26,9 @@ public class AdExpert : MonoBehaviour {
 			isVideoAdPending = false;
 			AdManager.ShowRewardedVideo (isRewarded => {
 				if (!isRewarded) {
+					// Without the video there is no revival: the next round starts afresh.
+					alreadyInRevival = false;
+					GlobalData.isInRevival = false;
 					Notification.Instance.OpenPopUp (Localize.Instance.GetTextValue (Localize.GetMemberName (() => Messages.oops)),
 						Localize.Instance.GetTextValue (Localize.GetMemberName (() => Messages.there_was_a_problem_connection_to_the_network)),
 						Notification.TYPE.ERROR_REVIVAL);

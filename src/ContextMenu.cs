@@ -1,5 +1,6 @@
 using System;
 using DG.Tweening;
+using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,6 +41,22 @@ public class ContextMenu : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		gameRubyBalance.text = IStore.GetBalance (IStoreIDS.VIRTUAL_CURRENCY).ToString ();
+		menuRubyBalance.text = gameRubyBalance.text;
+	}
+
+	void OnEnable () {
+		StoreEvents.OnCurrencyBalanceChanged += OnCurrencyBalanceChanged;
+	}
+
+	void OnDisable () {
+		StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
+	}
+
+	/// <summary>
+	/// Both ruby labels follow the balance, so a reward, a purchase or a roll shows as it lands.
+	/// </summary>
+	void OnCurrencyBalanceChanged (VirtualCurrency currency, int balance, int amountAdded) {
+		gameRubyBalance.text = balance.ToString ();
 		menuRubyBalance.text = gameRubyBalance.text;
 	}
 

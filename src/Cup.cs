@@ -69,6 +69,9 @@ public class Cup : MonoBehaviour {
 
     void StopMove(){
         finalTarget = _transform.localPosition;
+        // A move stopped by its end or by the next move lands on its slot.
+        if(isToMove)
+            finalTarget.x = targetPos.x;
         // Frame steps can end just short of t = 1, so z is snapped back onto the line.
         finalTarget.z = 0f;
         _transform.localPosition = finalTarget;

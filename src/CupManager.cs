@@ -59,6 +59,7 @@ public class CupManager : MonoBehaviour
         isAutoMoveEnd = false;
 
         numberOfCups = Difficulty.NUMBER_OF_CUPS;
+        shufflesNumber = Difficulty.NUMBER_OF_SHUFFLES;
 
         AddCups(numberOfCups);
 

@@ -45,6 +45,16 @@ public class IStoreEvents : MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+        StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+        StoreEvents.OnItemPurchased -= OnItemPurchased;
+        StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
+        StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+        StoreEvents.OnUnexpectedStoreError -= OnUnexpectedStoreError;
+    }
+
     /// <summary>
     /// Runs once the store can be queried: ad setup needs the ad-removal ownership state, and the
     /// gem labels need the saved balance.

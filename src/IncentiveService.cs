@@ -145,7 +145,6 @@ public class IncentiveService : MonoBehaviour
         
         ShowParticleEffect();
         CheckToUnlockCharacter();
-        StartCoroutine(UpdateRuby());
     }
 
     private void ShowParticleEffect()

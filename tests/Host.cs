@@ -14,11 +14,16 @@ static class Host {
 		return Directory.CreateTempSubdirectory ("cups").FullName;
 	}
 
-	public static string Play (string script, string data = null, int seed = 1) {
+	/// <summary>
+	/// The device language is the locale given (English unless a test asks for another), so the
+	/// machine's own locale never shows.
+	/// </summary>
+	public static string Play (string script, string data = null, int seed = 1, string locale = "en_US.UTF-8") {
 		ProcessStartInfo start = new ProcessStartInfo ("dotnet") {
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 		};
+		start.Environment ["LC_ALL"] = locale;
 		foreach (string arg in new[] { Path.Combine (AppContext.BaseDirectory, "Host.dll"), "--data", data ?? NewData (), "--seed", seed.ToString () }) {
 			start.ArgumentList.Add (arg);
 		}

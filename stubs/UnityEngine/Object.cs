@@ -230,6 +230,11 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
+		public bool IsChildOf(Transform parent)
+		{
+			return this == parent || parentTransform != null && parentTransform.IsChildOf(parent);
+		}
+
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
 
 		/// <summary>A child by name, active or not; a path such as "a/b" goes down the levels.</summary>

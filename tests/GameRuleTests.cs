@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.ralvetro.services.AdManager;
+using UnityEngine;
+using Xunit;
+using static Notification.TYPE;
+
+public class DifficultyTests : GameTest {
+	static string At (int score) {
+		ScoreManager.score = score;
+		Engine.Frame (FRAME);
+		return FormattableString.Invariant ($"{Difficulty.NUMBER_OF_CUPS} {Difficulty.NUMBER_OF_SHUFFLES} {Difficulty.SHUFFLE_SPEED}");
+	}
+
+	/// <summary>
+	/// A key's setting applies at its score and lasts until the next key. A revival reloads the
+	/// scene, which starts at the score-0 setting, and goes on at the setting saved at game over.
+	/// </summary>
+	[Fact]
+	public void EachKeyLastsUntilTheNextAndARevivalGoesOnAtTheLastSetting () {
+		Stat.IsFirstTime ();
+		Load (0);
+		string[] seen = Enumerable.Range (0, 24).Select (At).ToArray ();
+		Assert.Equal (new[] { "3 6 0.3", "3 8 0.25", "3 8 0.25", "4 15 0.3", "4 15 0.3", "4 15 0.25", "5 15 0.35", "5 15 0.35" },
+			new[] { 5, 6, 9, 10, 15, 16, 20, 23 }.Select (s => seen [s]));
+		Manage.Instance.DoGameOver ();
+		Wait (1);
+		Assert.Equal (REVIVAL, Popup);
+		Click ("Accept");
+		Wait (3);
+		Assert.Equal ("5 15 0.35", At (23));
+		Assert.Equal (5, CupManager.Instance.numberOfCups);
+		Assert.NotNull (GameObject.Find ("Cup4"));
+		Assert.Equal (15, Round ());
+	}
+}
+
+public class CupManagerTests : GameTest {
+	/// <summary>
+	/// Rounds played from score 0 to 20: each shuffles as often as the table says for its score,
+	/// with 3, 4 or 5 cups, and leaves every active cup standing on the slot it holds, one cup a
+	/// slot.
+	/// </summary>
+	[Fact]
+	public void EachRoundShufflesByItsScoreAndLeavesEveryCupOnItsSlot () {
+		Stat.IsFirstTime ();
+		Load (0);
+		Manage.Instance.DoPlay (0);
+		float[] x = { -1, -0.5f, 0, 0.5f, 1 };
+		List<string> wrong = new List<string> ();
+		for (int score = 0; score <= 20; score++) {
+			int swaps = Round ();
+			int count = score < 10 ? 3 : score < 20 ? 4 : 5, shuffles = score < 6 ? 6 : score < 10 ? 8 : 15;
+			Cup[] active = CupManager.Instance.cups.Where (c => c.gameObject.activeSelf).ToArray ();
+			Assert.Equal (Enumerable.Range (count == 3 ? 1 : 0, count), active.Select (c => (int)c.location).OrderBy (l => l));
+			if (swaps != shuffles) {
+				wrong.Add ($"score {score}: {swaps} swaps, not {shuffles}");
+			}
+			float off = active.Max (c => Math.Abs (c.transform.localPosition.x - x [(int)c.location]));
+			if (off > 0.01f) {
+				wrong.Add ($"score {score}: a cup stands {off:0.000} off its slot");
+			}
+			Tap ("Cup1");
+		}
+		Assert.Equal (21, ScoreManager.score);
+		Assert.True (wrong.Count == 0, string.Join ("\n", wrong));
+	}
+}
+
+public class ScoreManagerTests : GameTest {
+	/// <summary>
+	/// A gem flies to the balance every SCORE_TO_GIVE_STAR points; the best score only rises, and
+	/// the new-best badge shows only when it beats an earlier best.
+	/// </summary>
+	[Fact]
+	public void AGemEveryFivePointsAndTheBestScoreKept () {
+		Load (0);
+		List<int> gems = new List<int> ();
+		for (int i = 0; i < 10; i++) {
+			ScoreManager.Instance.IncreaseScore ();
+			Wait (1);
+			gems.Add (Balance);
+		}
+		Assert.Equal (new[] { 0, 0, 0, 0, 1, 1, 1, 1, 1, 2 }, gems);
+		Assert.Equal ("2", ContextMenu.Instance.gameRubyBalance.text);
+		foreach ((int score, int best, bool badge) in new[] { (7, 7, false), (3, 7, false), (9, 9, true) }) {
+			ScoreManager.score = score;
+			Load (0);
+			Assert.Equal (best, ScoreManager.GetHighScore ());
+			Assert.Equal (best.ToString (), ContextMenu.Instance.menuHighScoreValue.text);
+			Assert.Equal (badge, ContextMenu.Instance.hsHolder.activeSelf);
+		}
+	}
+}
+
+public class StatTests : GameTest {
+	/// <summary>
+	/// The first Play is the tutorial, not counted, and back cancels it; a played game counts one
+	/// and adds its score and its seconds, rounded up.
+	/// </summary>
+	[Fact]
+	public void TheTutorialComesOnceUncountedAndAGameAddsToTheCounters () {
+		Load (0);
+		Manage.Instance.DoPlay (0);
+		Wait (1);
+		Assert.True (GlobalData.isInTutorial);
+		Assert.Equal ("0", Stat.GetTotalGamePlayed ());
+		Back ();
+		Assert.Null (Popup);
+		Wait (1);
+		Assert.False (GlobalData.isInTutorial);
+		float start = Time.time;
+		Manage.Instance.DoPlay (0);
+		Assert.False (GlobalData.isInTutorial);
+		Assert.Equal ("1", Stat.GetTotalGamePlayed ());
+		Round ();
+		Tap ("Cup1");
+		Round ();
+		Tap ("Cup0");
+		while (!GlobalData.isInGameOver) {
+			Engine.Frame (FRAME);
+		}
+		Assert.Equal (1, PlayerPrefs.GetInt ("stat_total_score"));
+		Assert.Equal ((int)Mathf.Ceil (Time.time - start), PlayerPrefs.GetInt ("stat_seconds_played"));
+		Assert.False (Stat.IsFirstTime ());
+	}
+}
+
+public class NavigationTests : GameTest {
+	/// <summary>
+	/// Each back press closes one layer, top first: popup, update notice, interstitial ad, then the
+	/// exit prompt; in another scene it goes back to the menu; in play it pauses.
+	/// </summary>
+	[Fact]
+	public void BackClosesTheTopLayerFirst () {
+		Stat.IsFirstTime ();
+		PlayerPrefs.SetInt (CONSTANT.BUNDLE_VERSION, 0);
+		Load (0);
+		AdExpert.Instance.ShowExpertAsPeriodic ();
+		Notification.Instance.OpenPopUp ("", "", ERROR);
+		Wait (0.5f);
+		Back ();
+		Wait (0.5f);
+		Assert.Null (Popup);
+		Assert.True (NewUpdateInfo.isOpen);
+		Back ();
+		Wait (0.5f);
+		Assert.False (NewUpdateInfo.isOpen);
+		Assert.True (CrossPromotion.IsShowingInterstitialAd ());
+		Back ();
+		Assert.False (CrossPromotion.IsShowingInterstitialAd ());
+		Assert.Null (Popup);
+		Back ();
+		Assert.Equal (EXIT, Popup);
+		Wait (0.5f);
+		Back ();
+		Wait (0.5f);
+		Assert.Null (Popup);
+		Assert.Equal (0, Count ("Application quit"));
+		Click ("Shop");
+		Wait (1);
+		Assert.Equal (1, UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex);
+		Back ();
+		Wait (1);
+		Assert.Equal (0, UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex);
+		Manage.Instance.DoPlay (0);
+		Wait (1);
+		Back ();
+		Assert.Equal (PAUSE, Popup);
+		Assert.Equal (0, Time.timeScale);
+		Back ();
+		Assert.Equal (1, Time.timeScale);
+		Wait (0.5f);
+		Assert.Null (Popup);
+		Assert.False (GlobalData.isInPause);
+		Assert.True (GlobalData.isInGamePlay);
+	}
+}
+
+public class NotificationTests : GameTest {
+	/// <summary>
+	/// Each type shows its own buttons and icon. Submit: SUCCESS and ERROR only close, PAUSE
+	/// resumes or leaves for the menu, EXIT quits; no popup opens during a scene change. RATE is in
+	/// RateAppTests, REVIVAL in DifficultyTests and ERROR_REVIVAL in RevivalTests.
+	/// </summary>
+	[Fact]
+	public void EachTypeShowsItsButtonsAndSubmitDoesWhatItAsks () {
+		Stat.IsFirstTime ();
+		Load (0);
+		string Open (Notification.TYPE type) {
+			Notification popup = Notification.Instance;
+			popup.OpenPopUp ("title", "text", type);
+			GameObject[] icons = { popup.UISuccessImage, popup.UIErrorImage, popup.UIRateImage, popup.UIRevivalImage, popup.UIPAUSEImage };
+			return string.Join (" ", popup.buttons.Concat (icons).Where (g => g.activeSelf).Select (g => g.name));
+		}
+		Assert.Equal (new[] { "Confirm UIErrorImage", "Confirm UISuccessImage", "Accept Decline UIRateImage", "Accept Decline UIRevivalImage",
+			"Confirm UIErrorImage", "Confirm ToMenu PopupSound UIPAUSEImage", "Accept Decline UIErrorImage" }, Enum.GetValues<Notification.TYPE> ().Select (Open));
+		foreach (Notification.TYPE type in new[] { SUCCESS, ERROR }) {
+			Open (type);
+			Wait (0.5f);
+			Click ("Confirm");
+			Wait (0.5f);
+			Assert.Null (Popup);
+		}
+		Assert.False (Navigation.Instance.isInLoading);
+		Manage.Instance.DoPlay (0);
+		Wait (1);
+		Manage.Instance.DoPause ();
+		Click ("Confirm");
+		Assert.Equal (1, Time.timeScale);
+		Wait (0.5f);
+		Assert.Null (Popup);
+		Assert.False (GlobalData.isInPause);
+		Assert.True (GlobalData.isInGamePlay);
+		Manage.Instance.DoPause ();
+		Click ("ToMenu");
+		Assert.Equal (1, Time.timeScale);
+		Assert.False (GlobalData.isInGamePlay);
+		Assert.True (Navigation.Instance.isInLoading);
+		Open (ERROR);
+		Assert.Null (Popup);
+		Wait (1);
+		Assert.False (GamePlay.Instance.isPlayed);
+		Open (EXIT);
+		Wait (0.5f);
+		Click ("Accept");
+		Assert.Equal (1, Count ("Application quit"));
+	}
+}
+
+public class RevivalTests : GameTest {
+	/// <summary>
+	/// RESUME with no video ready when it is shown: the revived round goes on at the last score,
+	/// uncounted, and ERROR_REVIVAL opens; its OK goes to the menu, and the next game there is a
+	/// new one: counted, and offered a revival when lost.
+	/// </summary>
+	[Fact]
+	public void AFailedVideoOpensTheRevivalErrorAndTheNextGameIsANewOne () {
+		Stat.IsFirstTime ();
+		Load (0);
+		Manage.Instance.DoPlay (0);
+		Round ();
+		Tap ("Cup1");
+		Round ();
+		Tap ("Cup0");
+		Wait (2);
+		Assert.Equal (REVIVAL, Popup);
+		AdManager.VideoAvailable = false;
+		Click ("Accept");
+		Wait (3);
+		Assert.Equal (ERROR_REVIVAL, Popup);
+		Assert.Equal (1, ScoreManager.score);
+		Assert.Equal ("1", Stat.GetTotalGamePlayed ());
+		Click ("Confirm");
+		Wait (3);
+		Assert.Null (Popup);
+		Assert.False (GamePlay.Instance.isPlayed);
+		AdManager.VideoAvailable = true;
+		Manage.Instance.DoPlay (0);
+		string games = Stat.GetTotalGamePlayed ();
+		Round ();
+		Tap ("Cup0");
+		Wait (2);
+		Assert.Equal (("2", (Notification.TYPE?)REVIVAL), (games, Popup));
+	}
+}
