@@ -28,10 +28,6 @@ public static class Scenes {
 		return Make (name, parent).AddComponent<T> ();
 	}
 
-	static Text Label (string name, Transform parent) {
-		return Add<Text> (name, parent);
-	}
-
 	/// <summary>
 	/// A UI button with the press effect, linked as the scene would link it.
 	/// </summary>
@@ -68,8 +64,8 @@ public static class Scenes {
 		notification.UIParentPopUp = Make ("UIParentPopUp", notification.canvas.transform);
 		Transform popup = notification.UIParentPopUp.transform;
 		popup.localScale = Vector3.zero;
-		notification.UIPopUpTitle = Label ("UIPopUpTitle", popup);
-		notification.UIPopUpDescription = Label ("UIPopUpDescription", popup);
+		notification.UIPopUpTitle = Add<Text> ("UIPopUpTitle", popup);
+		notification.UIPopUpDescription = Add<Text> ("UIPopUpDescription", popup);
 		notification.UIRateImage = Make ("UIRateImage", popup);
 		notification.UIRevivalImage = Make ("UIRevivalImage", popup);
 		notification.UIRevivalImage.AddComponent<Revival> ().full = Add<Image> ("full", notification.UIRevivalImage.transform);
@@ -83,7 +79,7 @@ public static class Scenes {
 		notification.buttonTexts = new Text[5];
 		for (int i = 0; i < 5; i++) {
 			notification.buttons [i] = UIButton (names [i], popup, links [i]);
-			notification.buttonTexts [i] = Label (names [i] + "Text", notification.buttons [i].transform);
+			notification.buttonTexts [i] = Add<Text> (names [i] + "Text", notification.buttons [i].transform);
 		}
 		notification.UIParentProgressBar = Make ("UIParentProgressBar", notification.canvas.transform, false);
 		notification.UIProgressBarLoading = Make ("UIProgressBarLoading", notification.UIParentProgressBar.transform);
@@ -116,9 +112,9 @@ public static class Scenes {
 			data.itemName = "Character " + i;
 			data.price = GlobalData.ItemPrice;
 			data.touchArea = item.GetComponent<Image> ();
-			data.nameHolder = Label ("NameHolder", item.transform).gameObject;
+			data.nameHolder = Add<Text> ("NameHolder", item.transform).gameObject;
 			data.priceHolder = Make ("priceHolder", item.transform);
-			Label ("Text", data.priceHolder.transform);
+			Add<Text> ("Text", data.priceHolder.transform);
 			data.locker = Make ("locker", item.transform);
 			data.characterView = Make ("characterView", item.transform);
 			data.characterMeshFilter = new Mesh { name = "char" + i + "Mesh" };
@@ -207,9 +203,9 @@ public static class Scenes {
 		incentive.success = Make ("success", menu);
 		incentive.success80 = Make ("success80", menu);
 		incentive.characterUnlockCelebrationButton = Make ("characterUnlockCelebration", menu, false);
-		context.menuRubyBalance = Label ("menuRubyBalance", menu);
-		context.menuScoreValue = Label ("menuScoreValue", menu);
-		context.menuHighScoreValue = Label ("menuHighScoreValue", menu);
+		context.menuRubyBalance = Add<Text> ("menuRubyBalance", menu);
+		context.menuScoreValue = Add<Text> ("menuScoreValue", menu);
+		context.menuHighScoreValue = Add<Text> ("menuHighScoreValue", menu);
 		context.hsHolder = Make ("hsHolder", menu, false);
 		context.hsParticle = Make ("hsParticle", menu, false);
 		Add<UILocalization> ("more", menu).gameObject.AddComponent<Text> ();
@@ -219,8 +215,8 @@ public static class Scenes {
 		title.gameObject.AddComponent<TextMesh> ();
 
 		Transform hud = (context.hud = Make ("Hud", context.transform, false)).transform;
-		context.gamePlayScore = Label ("gamePlayScore", hud);
-		context.gameRubyBalance = Label ("gameRubyBalance", hud);
+		context.gamePlayScore = Add<Text> ("gamePlayScore", hud);
+		context.gameRubyBalance = Add<Text> ("gameRubyBalance", hud);
 		context.UIRuby = Add<Image> ("UIRuby", hud);
 		context.gameRubyInfo = Make ("gameRubyInfo", hud);
 		context.pause = UIButton ("Pause", hud, () => Manage.Instance.DoPause ());
@@ -236,7 +232,7 @@ public static class Scenes {
 		Camera camera = Managers (null);
 		Characters ();
 		PurchaseSceneManager shop = Add<PurchaseSceneManager> ("PurchaseSceneManager");
-		Set (shop, "currencyInfo", Label ("currencyInfo", shop.transform));
+		Set (shop, "currencyInfo", Add<Text> ("currencyInfo", shop.transform));
 		Set (shop, "restorePurchaseButton", UIButton ("Restore", shop.transform, () => {
 			Find<IStoreEvents> ("IStoreEvents").InitializeRestoreTransactionEvents ();
 			SoomlaStore.RestoreTransactions ();
@@ -295,9 +291,9 @@ public static class Scenes {
 		wheel.UIResult = Make ("UIResult", wheel.transform);
 		wheel.UIResult.transform.localScale = Vector3.zero;
 		wheel.UIResultPanel = Add<Image> ("UIResultPanel", wheel.UIResult.transform);
-		wheel.UIResultValue = Label ("UIResultValue", wheel.UIResult.transform);
+		wheel.UIResultValue = Add<Text> ("UIResultValue", wheel.UIResult.transform);
 		UIButton ("CloseResult", wheel.UIResult.transform, wheel.CloseResult);
-		wheel.UIBalance = Label ("UIBalance", wheel.transform);
+		wheel.UIBalance = Add<Text> ("UIBalance", wheel.transform);
 		wheel.insufficientMessage = Make ("insufficientMessage", wheel.transform);
 		wheel.selectedColor = Color.white;
 

@@ -90,7 +90,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.unscaledDeltaTime = seconds;
-			Time.realtimeSinceStartup += seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.keyUp = key;

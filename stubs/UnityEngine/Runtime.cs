@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static int frameCount { get; internal set; }
 	}
