@@ -39,10 +39,6 @@ public static class Scenes {
 		return g;
 	}
 
-	static T Find<T> (string name) {
-		return Array.Find (Engine.Objects, g => g.name == name).GetComponent<T> ();
-	}
-
 	static void Set (object target, string field, object value) {
 		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue (target, value);
 	}
@@ -180,7 +176,7 @@ public static class Scenes {
 		Add<CurrencyManager> ("CurrencyManager");
 		Add<NativeActivity> ("NativeActivity");
 
-		ContextMenu context = Find<ContextMenu> ("ContextMenu");
+		ContextMenu context = GameObject.Find ("ContextMenu").GetComponent<ContextMenu> ();
 		Transform menu = (context.menu = Make ("Menu", context.transform)).transform;
 		ButtonSprite play = Add<ButtonSprite> ("Play", menu);
 		play.transform.position = new Vector3 (0, 4, -4) + Quaternion.Euler (40, 0, 0) * new Vector3 (0, -0.5f, 3);
@@ -234,7 +230,7 @@ public static class Scenes {
 		PurchaseSceneManager shop = Add<PurchaseSceneManager> ("PurchaseSceneManager");
 		Set (shop, "currencyInfo", Add<Text> ("currencyInfo", shop.transform));
 		Set (shop, "restorePurchaseButton", UIButton ("Restore", shop.transform, () => {
-			Find<IStoreEvents> ("IStoreEvents").InitializeRestoreTransactionEvents ();
+			GameObject.Find ("IStoreEvents").GetComponent<IStoreEvents> ().InitializeRestoreTransactionEvents ();
 			SoomlaStore.RestoreTransactions ();
 		}));
 		shop.removeAdButton = UIButton ("RemoveAd", shop.transform, () => IStore.Buy (IStoreIDS.REMOVE_AD));

@@ -211,7 +211,7 @@ namespace UnityEngine
 			{
 				behaviours.Remove(m);
 				StopCoroutines(m);
-				invokes.RemoveAll(i => i.owner == m);
+				invokes.RemoveAll(i => ReferenceEquals(i.owner, m));
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in coroutines.ToArray())
-				if (c.owner == owner || ReferenceEquals(c.owner, owner)) StopCoroutine(c);
+				if (ReferenceEquals(c.owner, owner)) StopCoroutine(c);
 		}
 
 		/// <summary>Runs the coroutine up to its next wait: null or a plain value waits a frame.</summary>

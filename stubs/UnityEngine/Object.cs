@@ -111,9 +111,7 @@ namespace UnityEngine
 		/// <summary>The first active object of that name.</summary>
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject g in Engine.objects.ToArray())
-				if (g.name == name && g.activeInHierarchy) return g;
-			return null;
+			return Engine.objects.Find(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public void SendMessage(string methodName, object value)
