@@ -63,6 +63,12 @@ public static class Program {
 			case "ads":
 				com.ralvetro.services.AdManager.AdManager.VideoAvailable = words [1] == "on";
 				break;
+			case "signin":
+				GooglePlayGames.PlayGamesPlatform.Instance.refuseSignIn = words [1] == "off";
+				break;
+			case "permission":
+				com.ralvetro.unitynative.Permission.answer = words [1];
+				break;
 			case "show":
 				Show ();
 				break;

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using com.ralvetro.services.AdManager;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.Events;
@@ -37,6 +38,15 @@ public static class Scenes {
 		g.AddComponent<Button> ().onClick.AddListener (onClick);
 		g.AddComponent<ButtonEffect> ();
 		return g;
+	}
+
+	/// <summary>
+	/// A watch-ad button: plays the rewarded video and gives the reward only when it reports rewarded.
+	/// </summary>
+	static UnityAction AfterVideo (UnityAction reward) {
+		return () => AdManager.ShowRewardedVideo (rewarded => {
+			if (rewarded) reward ();
+		});
 	}
 
 	static void Set (object target, string field, object value) {
@@ -192,7 +202,7 @@ public static class Scenes {
 		UIButton ("Leaderboard", menu, SocialService.ShowLeaderBoard);
 		UIButton ("Achievements", menu, SocialService.ShowAchievement);
 		UIButton ("Share", menu, () => SocialService.Instance.Share (Localize.Instance.GetTextValue ("shared_title"), Localize.Instance.GetTextValue ("download_this_amazing_game")));
-		incentive.watchAdButton = UIButton ("WatchAdOffer", menu, incentive.DoCelebration);
+		incentive.watchAdButton = UIButton ("WatchAdOffer", menu, AfterVideo (incentive.DoCelebration));
 		incentive.freeOfferButton = UIButton ("FreeOffer", menu, incentive.DoCelebration);
 		incentive.characterOfferButton = UIButton ("CharacterOffer", menu, incentive.UnlockCharacter);
 		incentive.characterOfferButton.SetActive (false);
@@ -234,7 +244,7 @@ public static class Scenes {
 			SoomlaStore.RestoreTransactions ();
 		}));
 		shop.removeAdButton = UIButton ("RemoveAd", shop.transform, () => IStore.Buy (IStoreIDS.REMOVE_AD));
-		shop.watchAdButton = UIButton ("WatchAd", shop.transform, shop.DoCelebration);
+		shop.watchAdButton = UIButton ("WatchAd", shop.transform, AfterVideo (shop.DoCelebration));
 		shop.itemHolder = Make ("itemHolder", shop.transform);
 		shop.itemHolder.AddComponent<Canvas> ().worldCamera = camera;
 		shop.notEnoughCurrencyEffect = Add<Animator> ("notEnoughCurrencyEffect", shop.transform);
@@ -296,7 +306,7 @@ public static class Scenes {
 		FortuneWheelPage page = Add<FortuneWheelPage> ("FortuneWheelPage");
 		page.mainCamera = camera;
 		page.canvas = page.gameObject.AddComponent<Canvas> ();
-		page.watchAdButton = UIButton ("WatchAd", page.transform, page.DoCelebration);
+		page.watchAdButton = UIButton ("WatchAd", page.transform, AfterVideo (page.DoCelebration));
 		Placeholders ();
 	}
 

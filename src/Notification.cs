@@ -333,6 +333,7 @@ public class Notification : TimeScaleIndependentUpdate
                     GlobalData.isInGameOver = false;
                     GlobalData.isInTutorial = false;
                     GlobalData.isInPause = false;
+                    GlobalData.isInRevival = AdExpert.alreadyInRevival = false;
                     isOpened = false;
                     Navigation.Instance.LoadLevel(Navigation.LEVEL.GAMEPLAY);
                 }

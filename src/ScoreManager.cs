@@ -84,7 +84,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		IStore.Give("vc",1);
 		SoundManager.Instance.PlaySound(SoundManager.Instance.star);
-		star++;
+		star = IStore.GetBalance(IStoreIDS.VIRTUAL_CURRENCY);
 		ContextMenu.Instance.gameRubyBalance.text = star.ToString();
 	}
 

@@ -233,10 +233,11 @@ public class RevivalTests : GameTest {
 	/// <summary>
 	/// RESUME with no video ready when it is shown: the revived round goes on at the last score,
 	/// uncounted, and ERROR_REVIVAL opens; its OK goes to the menu, and the next game there is a
-	/// new one: counted, and offered a revival when lost.
+	/// new one: counted, and offered a revival when lost. So is the game after a revived round left
+	/// for the menu from the pause popup.
 	/// </summary>
 	[Fact]
-	public void AFailedVideoOpensTheRevivalErrorAndTheNextGameIsANewOne () {
+	public void AFailedVideoOrLeavingForTheMenuEndsTheRevivalAndTheNextGameIsANewOne () {
 		Stat.IsFirstTime ();
 		Load (0);
 		Manage.Instance.DoPlay (0);
@@ -263,5 +264,16 @@ public class RevivalTests : GameTest {
 		Tap ("Cup0");
 		Wait (2);
 		Assert.Equal (("2", (Notification.TYPE?)REVIVAL), (games, Popup));
+		Click ("Accept");
+		Wait (3);
+		Manage.Instance.DoPause ();
+		Click ("ToMenu");
+		Wait (1);
+		Manage.Instance.DoPlay (0);
+		games = Stat.GetTotalGamePlayed ();
+		Round ();
+		Tap ("Cup0");
+		Wait (2);
+		Assert.Equal (("3", (Notification.TYPE?)REVIVAL), (games, Popup));
 	}
 }

@@ -40,7 +40,6 @@ public abstract class GameTest : IDisposable {
 		Time.timeScale = 1;
 		AdManager.VideoAvailable = true;
 		Billing.AnswerPaid = false;
-		PlayGamesPlatform.Instance.refuseSignIn = false;
 		Directory.Delete (Application.persistentDataPath, true);
 	}
 

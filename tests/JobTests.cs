@@ -32,7 +32,7 @@ public class JobTests {
 		return Regex.Matches (text, Regex.Escape (part)).Count;
 	}
 
-	/// <summary>Writes a PlayerPrefs entry as the device would have kept it (time passing, a past payment).</summary>
+	/// <summary>Writes a PlayerPrefs entry as the device would have kept it (time passing).</summary>
 	static void Pref (string data, string key, string value) {
 		File.AppendAllText (Path.Combine (data, "PlayerPrefs.txt"), key + " " + value + "\n");
 	}
@@ -57,7 +57,7 @@ public class JobTests {
 
 	[Fact]
 	public void PlayARound () {
-		string output = Host.Play (Ready + "; click Play; wait 0.5; show; wait 6.5; show; tap Cup1; wait 1; show; wait 5.5; show; " + Times (9, Right) + "; show; " + Times (10, Right) + "; show", seed: 3);
+		string output = Host.Play (Ready + "; wait 1.5; click WatchAdOffer; click Play; wait 0.5; show; wait 6.5; show; tap Cup1; wait 1; show; wait 5.5; show; " + Times (9, Right) + "; show; " + Times (10, Right) + "; show", seed: 4);
 		string[] s = Screens (output);
 		Assert.Contains ("buttons: Pause\ncups: Cup0 Cup1 Cup2\nsounds: bgSound", s [0]);
 		Assert.DoesNotContain ("cups: Cup0 Cup1 Cup2\n", s [1]);
@@ -65,9 +65,9 @@ public class JobTests {
 		Assert.Contains ("gamePlayScore: 1\n", s [2]);
 		Assert.EndsWith ("sounds: tap, point1\n", s [2]);
 		Assert.NotEqual (Cups (s [2]), Cups (s [3]));
-		Assert.Contains ("gamePlayScore: 10\ngameRubyBalance: 2\n", s [4]);
+		Assert.Contains ("gamePlayScore: 10\ngameRubyBalance: 27\n", s [4]);
 		Assert.Matches ("cups: (Cup[0-3] ?){4}\n", s [4]);
-		Assert.Contains ("gamePlayScore: 20\ngameRubyBalance: 4\n", s [5]);
+		Assert.Contains ("gamePlayScore: 20\ngameRubyBalance: 29\n", s [5]);
 		Assert.Matches ("cups: (Cup[0-4] ?){5}\n", s [5]);
 		Assert.Equal (4, Count (string.Concat (s), "star"));
 		Assert.Contains ("Play Games: achievement unlocked achievement_score_10\n", output);
@@ -210,9 +210,10 @@ public class JobTests {
 		Assert.EndsWith ("sounds: wheelRotationHook, celebrate\n", s [2]);
 		Assert.Contains ("char2 price: 100\ncurrencyInfo: 50\n", s [3]);
 		Assert.EndsWith ("sounds: wheelRotationHook, notEnoughRuby\n", s [3]);
-		output = Host.Play ("click Shop; wait 0.5; show; click WatchAd; show; click RemoveAd; wait 0.5; show", data);
+		output = Host.Play ("click Shop; wait 0.5; show; ads off; click WatchAd; ads on; click WatchAd; show; click RemoveAd; wait 0.5; show", data);
 		s = Screens (output);
 		Assert.Contains ("NameHolder: Character 1\ncurrencyInfo: 50\nbuttons: char1, Restore, RemoveAd, WatchAd\n", s [0]);
+		Assert.Contains ("> click WatchAd\nAd: no rewarded video ready\n> ads on\n> click WatchAd\nAd: rewarded video shown\n", output);
 		Assert.Contains ("currencyInfo: 75\n", s [1]);
 		Assert.EndsWith ("sounds: celebrate\n", s [1]);
 		Assert.Contains ("Store: purchase of com.ralvetro.tabletopper.removead not paid\n", output);
@@ -229,6 +230,7 @@ public class JobTests {
 		Assert.Contains ("UIBalance: 80\n", s [3]);
 		string output = Host.Play ("wait 1.5; click WatchAdOffer; show; click CharacterOffer; click Wheel; wait 0.5; show", data);
 		s = Screens (output);
+		Assert.Contains ("> click WatchAdOffer\nAd: rewarded video shown\n", output);
 		Assert.Contains ("CharacterOffer\n", s [0]);
 		Assert.Matches ("> click CharacterOffer\nStore: bought char([1-9]|1[0-4]) for 100 vc\n", output);
 		Assert.Contains ("UIBalance: 5\n", s [1]);
@@ -243,6 +245,7 @@ public class JobTests {
 		string output = Host.Play ("click CloseUpdate; wait 0.3; click Wheel; wait 0.5; show; click Spin; click WatchAd; wait 0.1; show; back; wait 0.5; call CurrencyManager.GiveVirtualCurrency 100; wait 4; click Wheel; wait 0.5; show; click Spin; wait 0.1; show; wait 8; show; click CloseResult; wait 0.5; show");
 		string[] s = Screens (output);
 		Assert.Contains ("scene: FORTUNE_WHEEL\nUIBalance: 0\nbuttons: Spin, WatchAd\n", s [0]);
+		Assert.Contains ("> click WatchAd\nAd: rewarded video shown\n", output);
 		Assert.Contains ("UIBalance: 25\nbuttons: Spin, WatchAd\nsounds: notEnoughRuby, celebrate\n", s [1]);
 		Assert.Contains ("UIBalance: 125\nbuttons: Spin\n", s [2]);
 		Assert.Contains ("> click Spin\nAnalytics: Fortune_Wheel_Played\n", output);
@@ -256,16 +259,9 @@ public class JobTests {
 
 	[Fact]
 	public void StoreEventPopups () {
-		string data = Host.NewData ();
-		string[] s = Screens (Host.Play ("click CloseUpdate; wait 0.3; click Shop; wait 0.5; click Restore; wait 0.5; show", data));
-		Assert.Contains ("popup: SUCCESS\nUIPopUpTitle: CONGRATULATION!\nUIPopUpDescription: Restored all items!\nConfirmText: OK\n", s [0]);
-		Pref (data, "soomla.paid..removead", "i1");
-		string output = Host.Play ("click Shop; wait 0.5; click Restore; wait 0.5; show; click Confirm; wait 0.5; back; wait 0.5; click Shop; wait 0.5; show", data);
-		s = Screens (output);
-		Assert.Contains ("> click Restore\nStore: restored .removead\nAds: removed\n", output);
-		Assert.Contains ("popup: SUCCESS\n", s [0]);
-		Assert.Contains ("buttons: char0, Restore, WatchAd\n", s [1]);
-		Assert.StartsWith ("Ads: initialized, ads removed\n", Host.Play ("", data));
+		string output = Host.Play ("click CloseUpdate; wait 0.3; click Shop; wait 0.5; click Restore; wait 0.5; show");
+		Assert.Contains ("popup: SUCCESS\nUIPopUpTitle: CONGRATULATION!\nUIPopUpDescription: Restored all items!\nConfirmText: OK\n", Screens (output) [0]);
+		Assert.DoesNotContain ("Store: restored", output);
 	}
 
 	[Fact]
@@ -275,9 +271,11 @@ public class JobTests {
 		Assert.Contains ("> click Achievements\nPlay Games achievements: \n> click Leaderboard\nPlay Games leaderboard YOUR_LEADERBOARD_ID: 0\n", output);
 		Assert.Contains ("> call SocialService.LogOut\nPlay Games: signed out\n", output);
 		Assert.Contains ("Share: #Tabletopper | #Tabletopper is so much FUN!!!Download this amazing game! https://goo.gl/BnzqOo | image 1080x1920\n", output);
-		output = Host.Play ("wait 1; click Leaderboard", data);
-		Assert.Equal (1, Count (output, "sign-in"));
+		output = Host.Play ("wait 1; signin off; click Leaderboard; wait 0.5; show; click Confirm; wait 0.5; click Achievements; wait 0.5; show; click Confirm; wait 0.5; signin on; click Leaderboard", data);
+		Assert.Equal (3, Count (output, "sign-in"));
+		Assert.All (Screens (output), t => Assert.Contains ("popup: ERROR\nUIPopUpTitle: OOPS!\nUIPopUpDescription: There was a problem connecting to the network! Try again.\n", t));
 		Assert.Contains ("> click Leaderboard\nPlay Games: sign-in done\nPlay Games leaderboard", output);
+		Assert.StartsWith ("Ads: initialized\nPlay Games: sign-in done\n", Host.Play ("", data));
 	}
 
 	[Fact]
@@ -305,9 +303,11 @@ public class JobTests {
 
 	[Fact]
 	public void AndroidPermissions () {
-		string output = Host.Play ("call NativeActivity.IsPermitted WRITE_EXTERNAL_STORAGE; call NativeActivity.RequestPremission WRITE_EXTERNAL_STORAGE; call NativeActivity.IsPermitted WRITE_EXTERNAL_STORAGE; call NativeActivity.IsPermitted READ_EXTERNAL_STORAGE");
-		Assert.Contains ("NativeActivity.IsPermitted = False\n> call NativeActivity.RequestPremission WRITE_EXTERNAL_STORAGE\nPermission granted: android.permission.WRITE_EXTERNAL_STORAGE\n> call NativeActivity.IsPermitted WRITE_EXTERNAL_STORAGE\nNativeActivity.IsPermitted = True\n", output);
-		Assert.EndsWith ("NativeActivity.IsPermitted = False\n", output);
+		string ask = "call NativeActivity.RequestPremission ", write = "WRITE_EXTERNAL_STORAGE", read = "READ_EXTERNAL_STORAGE", held = "; call NativeActivity.IsPermitted " + write;
+		string output = Host.Play ("permission deny; " + ask + write + held + "; permission never; " + ask + read + "; permission grant; " + ask + read + "; " + ask + write + held);
+		Assert.Contains ("Permission Denied: android.permission." + write + "\n> call NativeActivity.IsPermitted " + write + "\nNativeActivity.IsPermitted = False\n", output);
+		Assert.Equal (2, Count (output, "Permission DeniedForever: android.permission." + read + "\n"));
+		Assert.EndsWith ("Permission Granted: android.permission." + write + "\n> call NativeActivity.IsPermitted " + write + "\nNativeActivity.IsPermitted = True\n", output);
 	}
 
 	[Fact]

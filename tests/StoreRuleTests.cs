@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using com.ralvetro.services.AdManager;
-using GooglePlayGames;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
@@ -231,8 +230,9 @@ public class LocalizeTests : GameTest {
 public class BillingTests : GameTest {
 	/// <summary>
 	/// Billing answers unpaid: the error popup, nothing owned. A paid remove-ads purchase: the
-	/// success popup, ads removed and reported once, the shop's button gone, and a game over goes
-	/// to the menu with no ad and no revival.
+	/// success popup, ads removed and reported once; lost from the device, restore gives it back
+	/// with the market answering unpaid; the shop's button gone, and a game over goes to the menu
+	/// with no ad and no revival.
 	/// </summary>
 	[Fact]
 	public void UnpaidRemoveAdsShowsTheErrorAndPaidRemovesAds () {
@@ -255,6 +255,13 @@ public class BillingTests : GameTest {
 		Assert.NotEqual (0, Count ("Ads: removed"));
 		Click ("Confirm");
 		Wait (0.5f);
+		StoreInventory.TakeItem (IStoreIDS.REMOVE_AD, 1);
+		Billing.AnswerPaid = false;
+		Click ("Restore");
+		Wait (0.5f);
+		Assert.Equal ((SUCCESS, true, 1), (Popup, IStore.IsPurchased (IStoreIDS.REMOVE_AD), Count ("Store: restored .removead")));
+		Click ("Confirm");
+		Wait (0.5f);
 		Load (1);
 		Assert.Null (GameObject.Find ("RemoveAd"));
 		Load (0);
@@ -267,41 +274,5 @@ public class BillingTests : GameTest {
 		Assert.False (GamePlay.Instance.isPlayed);
 		Assert.Equal (0, Count ("Ad: interstitial shown"));
 		Assert.Equal (1, Count ("Analytics: Ad_Remove_Purchased"));
-	}
-}
-
-public class SocialServiceTests : GameTest {
-	/// <summary>
-	/// A refused sign-in at launch is silent and not retried at the next launch; on demand it opens
-	/// the error popup. Once signed in, the next launch signs in by itself, and after logging out it
-	/// doesn't.
-	/// </summary>
-	[Fact]
-	public void AFailedSignInOpensTheErrorOnDemand () {
-		PlayGamesPlatform.Instance.refuseSignIn = true;
-		Load (0);
-		Assert.Equal (1, Count ("Play Games: sign-in failed"));
-		Assert.Null (Popup);
-		Load (0);
-		Assert.Equal (1, Count ("Play Games: sign-in"));
-		Click ("Leaderboard");
-		Wait (0.5f);
-		Assert.Equal (ERROR, Popup);
-		Click ("Confirm");
-		Wait (0.5f);
-		Click ("Achievements");
-		Wait (0.5f);
-		Assert.Equal (ERROR, Popup);
-		Assert.Equal (0, Count ("Play Games leaderboard") + Count ("Play Games achievements"));
-		Click ("Confirm");
-		PlayGamesPlatform.Instance.refuseSignIn = false;
-		Click ("Achievements");
-		Assert.Equal (1, Count ("Play Games achievements"));
-		PlayGamesPlatform.Instance.SignOut ();
-		Load (0);
-		Assert.Equal (2, Count ("Play Games: sign-in done"));
-		SocialService.LogOut ();
-		Load (0);
-		Assert.Equal (2, Count ("Play Games: sign-in done"));
 	}
 }

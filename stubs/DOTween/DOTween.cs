@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 	public enum LoopType { Yoyo }
-	public enum Ease { Linear, InOutSine, InOutQuad, OutCubic }
+	public enum Ease { InOutSine, InOutQuad, OutCubic }
 
 	public static class DOTween
 	{
@@ -22,7 +22,7 @@ namespace DG.Tweening
 		internal float at, delay, dur, time;
 		internal int loops = 1;
 		internal bool relative, started, done;
-		Ease ease;
+		Ease? ease;
 		TweenCallback end;
 		UnityEngine.Object target;
 		Action begin;
@@ -150,10 +150,8 @@ namespace DG.Tweening
 
 		public static Tween DORotate(this Transform o, Vector3 to, float d)
 		{
-			Quaternion a = Quaternion.identity, b = a;
-			Tween t = null;
-			return t = new Tween(o, d, () => { a = o.rotation; b = Quaternion.Euler(t.relative ? o.eulerAngles + to : to); },
-				p => o.rotation = Quaternion.Slerp(a, b, p));
+			Quaternion a = Quaternion.identity, b = Quaternion.Euler(to);
+			return new Tween(o, d, () => a = o.rotation, p => o.rotation = Quaternion.Slerp(a, b, p));
 		}
 
 		public static Tween DOFade(this Image o, float to, float d)

@@ -9,11 +9,8 @@ namespace com.ralvetro.services.AdManager
 		// Whether a rewarded video is ready; the host's `ads off` and tests set it.
 		public static bool VideoAvailable = true;
 
-		public static bool AdsRemoved { get; private set; }
-
 		public static void Initialize(bool adsRemoved)
 		{
-			AdsRemoved = adsRemoved;
 			Debug.Log("Ads: initialized" + (adsRemoved ? ", ads removed" : ""));
 		}
 
@@ -31,7 +28,6 @@ namespace com.ralvetro.services.AdManager
 
 		public static void RemoveAds()
 		{
-			AdsRemoved = true;
 			Debug.Log("Ads: removed");
 		}
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class CrossPromotion
 {
-	static bool interstitial, moreGames;
+	static bool interstitial;
 
 	public static void ShowInterstitialAd()
 	{
@@ -22,13 +22,13 @@ public static class CrossPromotion
 		Debug.Log("Ad: interstitial closed");
 	}
 
+	// Nothing in the game opens the more-games panel, so it is never showing.
 	public static bool IsShowingMoreGames()
 	{
-		return moreGames;
+		return false;
 	}
 
 	public static void CloseMoreGames()
 	{
-		moreGames = false;
 	}
 }

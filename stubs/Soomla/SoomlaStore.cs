@@ -23,7 +23,7 @@ namespace Soomla.Store
 			StoreEvents.OnRestoreTransactionsStarted();
 			foreach (SoomlaEntity item in Items.Values)
 			{
-				if (item is LifetimeVG && PlayerPrefs.GetInt(Billing.PaidKey + item.ID) == 1)
+				if (Billing.Paid.Contains(item.ID))
 				{
 					Debug.Log("Store: restored " + item.ID);
 					StoreInventory.GiveItem(item.ID, 1);
@@ -38,6 +38,7 @@ namespace Soomla.Store
 	{
 		public static bool AnswerPaid;
 
-		internal const string PaidKey = "soomla.paid.";
+		// What the market was paid for while AnswerPaid was set; kept in memory only.
+		internal static readonly HashSet<string> Paid = new HashSet<string>();
 	}
 }

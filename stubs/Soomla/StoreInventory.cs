@@ -40,7 +40,7 @@ namespace Soomla.Store
 			}
 			else if (Billing.AnswerPaid)
 			{
-				PlayerPrefs.SetInt(Billing.PaidKey + itemId, 1);
+				Billing.Paid.Add(itemId);
 				Debug.Log("Store: bought " + ((PurchaseWithMarket)item.PurchaseType).ProductId);
 			}
 			else

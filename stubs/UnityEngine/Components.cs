@@ -36,9 +36,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioSource : Behaviour
@@ -46,15 +45,9 @@ namespace UnityEngine
 		/// <summary>The names of the sources played, for the host to list.</summary>
 		public static readonly List<string> played = new List<string>();
 		public float volume = 1;
-		public bool isPlaying { get; private set; }
+		public void Play() { played.Add(name); }
 
-		public void Play()
-		{
-			isPlaying = true;
-			played.Add(name);
-		}
-
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	public class Animator : Behaviour
@@ -63,7 +56,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { lastTrigger = name; }
 	}
 
-	public enum TextureFormat { RGB24, RGBA32 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture2D : Object
 	{

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public int value;
 		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public class Collider : Component
@@ -20,7 +19,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
 
@@ -46,7 +44,7 @@ namespace UnityEngine
 			{
 				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
 				Transform t = box.transform;
-				Vector3 o = t.InverseTransformPoint(origin) - box.center, d = t.InverseTransformPoint(origin + direction) - t.InverseTransformPoint(origin);
+				Vector3 o = t.InverseTransformPoint(origin), d = t.InverseTransformPoint(origin + direction) - o;
 				float enter = 0, exit = maxDistance;
 				float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, half = { box.size.x / 2, box.size.y / 2, box.size.z / 2 };
 				for (int i = 0; i < 3 && enter <= exit; i++)

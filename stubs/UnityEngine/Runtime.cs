@@ -219,7 +219,7 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager
 	{

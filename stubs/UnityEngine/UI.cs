@@ -23,7 +23,7 @@ namespace UnityEngine.UI
 
 	public class Selectable : Behaviour
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { None, ColorTint }
 		public Transition transition = Transition.ColorTint;
 		public bool interactable = true;
 	}
