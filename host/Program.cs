@@ -128,8 +128,9 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// An enabled, interactable button in sight, not behind the loading fade, a popup or the update
-	/// notice, whose panels catch the pointer.
+	/// An enabled, interactable button in sight, not behind the loading fade, a popup, the update
+	/// notice or the cross-promotion interstitial, which catch the pointer; the first of them that
+	/// is open lies on top, as the back key closes them in that order.
 	/// </summary>
 	static bool Clickable (GameObject g) {
 		Button button = g.GetComponent<Button> ();
@@ -142,7 +143,7 @@ public static class Program {
 				return g.transform.IsChildOf (top.transform);
 			}
 		}
-		return true;
+		return !CrossPromotion.IsShowingInterstitialAd ();
 	}
 
 	/// <summary>
@@ -194,16 +195,21 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// Prints what the screen shows: the scene, the open popup, each visible text, the buttons that
-	/// can be clicked, the cups from left to right, and the sounds played since the last show.
+	/// Prints what the screen shows: the scene, the open popup or interstitial, each visible text, the
+	/// buttons that can be clicked, the cups from left to right, the cup the ball shows under, and
+	/// the sounds played since the last show.
 	/// </summary>
 	static void Show () {
 		Console.WriteLine ("scene: " + (Navigation.LEVEL)UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex);
 		if (Notification.isOpened) {
 			Console.WriteLine ("popup: " + Notification.Instance.CURRENT_ACTION);
 		}
+		if (CrossPromotion.IsShowingInterstitialAd ()) {
+			Console.WriteLine ("ad: interstitial");
+		}
 		List<string> buttons = new List<string> ();
 		List<Cup> cups = new List<Cup> ();
+		Transform ball = null;
 		foreach (GameObject g in Engine.Objects.Where (Visible)) {
 			Text text = g.GetComponent<Text> ();
 			TextMesh mesh = g.GetComponent<TextMesh> ();
@@ -211,16 +217,23 @@ public static class Program {
 				string name = g.name == "Text" ? g.transform.parent.parent.name + " price" : g.name;
 				Console.WriteLine (name + ": " + (text != null ? text.text : mesh.text).Replace ("\n", "\\n"));
 			}
-			if (Clickable (g) || g.GetComponent<ButtonSprite> () != null) {
+			// A sprite button takes a press only when no popup, update notice or interstitial is open.
+			if (Clickable (g) || (g.GetComponent<ButtonSprite> () != null && !Notification.isOpened && !NewUpdateInfo.isOpen && !CrossPromotion.IsShowingInterstitialAd ())) {
 				buttons.Add (g.name);
 			}
 			if (g.GetComponent<Cup> () != null) {
 				cups.Add (g.GetComponent<Cup> ());
 			}
+			if (g.GetComponent<Ball> () != null && Visible (g.GetComponent<Ball> ().ballMesh)) {
+				ball = g.transform;
+			}
 		}
 		Console.WriteLine ("buttons: " + string.Join (", ", buttons));
 		if (cups.Count > 0) {
 			Console.WriteLine ("cups: " + string.Join (" ", cups.OrderBy (c => c.transform.position.x).Select (c => c.name)));
+			if (ball != null) {
+				Console.WriteLine ("ball: under " + cups.OrderBy (c => Math.Abs (c.transform.position.x - ball.position.x)).First ().name);
+			}
 		}
 		Console.WriteLine ("sounds: " + string.Join (", ", AudioSource.played));
 		AudioSource.played.Clear ();

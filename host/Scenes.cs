@@ -35,7 +35,9 @@ public static class Scenes {
 	static GameObject UIButton (string name, Transform parent, UnityAction onClick) {
 		GameObject g = Make (name, parent);
 		g.AddComponent<Image> ();
-		g.AddComponent<Button> ().onClick.AddListener (onClick);
+		Button button = g.AddComponent<Button> ();
+		button.onClick.AddListener (() => Notification.Instance.ButtonSound ());
+		button.onClick.AddListener (onClick);
 		g.AddComponent<ButtonEffect> ();
 		return g;
 	}
@@ -271,8 +273,8 @@ public static class Scenes {
 		Camera camera = Managers (null);
 		FortuneWheel wheel = Add<FortuneWheel> ("FortuneWheel");
 		wheel.rb = Add<Rigidbody2D> ("Wheel");
-		wheel.rb.inertia = 5;
-		wheel.rb.angularDrag = 1.5f;
+		wheel.rb.inertia = 1;
+		wheel.rb.angularDrag = 1.4f;
 		int[] values = { 10, 50, 20, 100, 30, 200, 40, 150 };
 		for (int i = 0; i < values.Length; i++) {
 			WheelPart part = Add<WheelPart> ("Part" + values [i], wheel.rb.transform);
@@ -285,7 +287,7 @@ public static class Scenes {
 			part.sprite.color = part.color;
 			CircleCollider2D collider = part.gameObject.AddComponent<CircleCollider2D> ();
 			collider.isTrigger = true;
-			collider.radius = 0.4f;
+			collider.radius = 0.345f;
 		}
 		wheel.hook = Add<WheelHook> ("Hook").gameObject;
 		wheel.hook.transform.localPosition = new Vector3 (0, 1, 0);

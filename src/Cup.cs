@@ -40,7 +40,7 @@ public class Cup : MonoBehaviour {
     }
 
 	public void DoMove(Vector3 targetPosition, LOCATIONS loc, int direction){
-        // Resets progress, so a move that is still running restarts from the current position.
+        // A move that is still running first lands on its slot; the new move starts from there.
         StopMove();
         location = loc;
         moveDirection = direction;

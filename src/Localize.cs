@@ -194,9 +194,9 @@ public class Localize : MonoBehaviour
         return !currentLanguageKeyPair.ContainsKey(key) ? string.Empty : currentLanguageKeyPair[key];
     }
 
-    public static string GetVariablesName(string variable)
+    public static string GetVariablesName(string variable, [System.Runtime.CompilerServices.CallerArgumentExpression("variable")] string expression = null)
     {
-        return GetMemberName(() => variable);
+        return expression.Substring(expression.LastIndexOf('.') + 1);
     }
 
     /// <summary>

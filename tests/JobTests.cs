@@ -45,7 +45,7 @@ public class JobTests {
 		Assert.StartsWith ("Ads: initialized\nPlay Games: sign-in done\n", output);
 		Assert.Contains ("menuRubyBalance: 0\n", s [0]);
 		Assert.Contains ("more: mehr\n", s [0]);
-		Assert.Contains ("buttons: CloseUpdate, Play\n", s [0]);
+		Assert.Contains ("buttons: CloseUpdate\n", s [0]);
 		Assert.Contains ("WatchAdOffer", s [1]);
 		Assert.Contains ("NameHolder: Character 0\n", s [2]);
 		Assert.DoesNotContain ("char0 price", s [2]);
@@ -59,7 +59,7 @@ public class JobTests {
 	public void PlayARound () {
 		string output = Host.Play (Ready + "; wait 1.5; click WatchAdOffer; click Play; wait 0.5; show; wait 6.5; show; tap Cup1; wait 1; show; wait 5.5; show; " + Times (9, Right) + "; show; " + Times (10, Right) + "; show", seed: 4);
 		string[] s = Screens (output);
-		Assert.Contains ("buttons: Pause\ncups: Cup0 Cup1 Cup2\nsounds: bgSound", s [0]);
+		Assert.Contains ("buttons: Pause\ncups: Cup0 Cup1 Cup2\nball: under Cup1\nsounds: button, bgSound", s [0]);
 		Assert.DoesNotContain ("cups: Cup0 Cup1 Cup2\n", s [1]);
 		Assert.EndsWith ("sounds: tap\n", s [1]);
 		Assert.Contains ("gamePlayScore: 1\n", s [2]);
@@ -80,7 +80,7 @@ public class JobTests {
 		string output = Host.Play ("ads off; " + Ready + "; click Play; wait 7; " + Times (2, Right) + "; tap Cup0; wait 0.5; show; wait 2.5; show; back; click Leaderboard; " + Lost + "; show", data);
 		string[] s = Screens (output);
 		Assert.Contains ("gamePlayScore: 2\n", s [0]);
-		Assert.EndsWith ("point1, tap, gameOver1\n", s [0]);
+		Assert.Matches ("ball: under Cup1\nsounds: .*point1, tap, gameOver1\n$", s [0]);
 		Assert.Contains ("Analytics: Score 2\nAd: interstitial shown\n", output);
 		Assert.Contains ("menuScoreValue: 2\nmenuHighScoreValue: 2\n", s [1]);
 		Assert.Contains ("Play Games leaderboard YOUR_LEADERBOARD_ID: 2\n", output);
@@ -93,7 +93,7 @@ public class JobTests {
 		string output = Host.Play ("click CloseUpdate; wait 0.3; click Play; wait 6; show; tap Cup0; wait 1; show; tap Cup1; wait 1; show; back; wait 1; show; click Play; wait 0.5; show");
 		string[] s = Screens (output);
 		Assert.Contains ("buttons: \n", s [0]);
-		Assert.EndsWith ("sounds: bgSound, tap\n", s [0]);
+		Assert.EndsWith ("sounds: button, bgSound, tap\n", s [0]);
 		Assert.EndsWith ("sounds: notEnoughRuby\n", s [1]);
 		Assert.DoesNotContain ("popup", s [1]);
 		Assert.Contains ("gamePlayScore: \n", s [2]);
@@ -138,7 +138,7 @@ public class JobTests {
 		Assert.Contains ("gamePlayScore: 1\n", s [2]);
 		Assert.Contains ("popup: PAUSE\n", s [3]);
 		Assert.Contains ("gamePlayScore: 2\n", s [4]);
-		Assert.EndsWith ("sounds: \n", s [4]);
+		Assert.EndsWith ("sounds: button\n", s [4]);
 		Assert.Contains ("buttons: Play", s [5]);
 		Assert.Contains ("menuScoreValue: 2\n", s [5]);
 	}
@@ -163,7 +163,7 @@ public class JobTests {
 	public void RatePrompt () {
 		string rated = "click Play; wait 7; tap Cup0; wait 3";
 		string output = Host.Play ("ads off; " + Ready + "; " + Times (4, Lost) + "; " + rated + "; show; click Decline; wait 0.5; back; " + Times (4, Lost) + "; " + rated + "; click Accept; wait 0.5; back; " + Times (6, Lost));
-		Assert.Contains ("popup: RATE\nUIPopUpTitle: RATE\nUIPopUpDescription: If you like the game, would you please leave a review?\nAcceptText: YES\nDeclineText: LATER\n", Screens (output) [0]);
+		Assert.Contains ("popup: RATE\nad: interstitial\nUIPopUpTitle: RATE\nUIPopUpDescription: If you like the game, would you please leave a review?\nAcceptText: YES\nDeclineText: LATER\n", Screens (output) [0]);
 		string[] games = output.Split ("Analytics: Score");
 		Assert.Equal (17, games.Length);
 		Assert.Equal (new[] { 5, 10 }, Enumerable.Range (0, 17).Where (i => games [i].Contains ("Rate_Offered")));
@@ -175,7 +175,7 @@ public class JobTests {
 	public void SoundOnOffIsSaved () {
 		string data = Host.NewData ();
 		string off = Host.Play ("click CloseUpdate; wait 0.3; click Sound; click Play; wait 6; tap Cup1; wait 1; show", data);
-		Assert.EndsWith ("sounds: \n", Screens (off) [0]);
+		Assert.EndsWith ("sounds: button, button\n", Screens (off) [0]);
 		string[] s = Screens (Host.Play ("wait 1; show; click Play; wait 7; tap Cup1; wait 1; show; click Pause; click ToMenu; wait 1; click Sound; show; click Play; wait 7; tap Cup1; wait 1; show", data));
 		Assert.EndsWith ("sounds: \n", s [0]);
 		Assert.Contains ("gamePlayScore: 1\n", s [1]);
@@ -215,7 +215,7 @@ public class JobTests {
 		Assert.Contains ("NameHolder: Character 1\ncurrencyInfo: 50\nbuttons: char1, Restore, RemoveAd, WatchAd\n", s [0]);
 		Assert.Contains ("> click WatchAd\nAd: no rewarded video ready\n> ads on\n> click WatchAd\nAd: rewarded video shown\n", output);
 		Assert.Contains ("currencyInfo: 75\n", s [1]);
-		Assert.EndsWith ("sounds: celebrate\n", s [1]);
+		Assert.EndsWith ("sounds: button, button, celebrate\n", s [1]);
 		Assert.Contains ("Store: purchase of com.ralvetro.tabletopper.removead not paid\n", output);
 		Assert.Contains ("popup: ERROR\nUIPopUpTitle: OOPS!\nUIPopUpDescription: There was a problem during purchase! Please try again.\nConfirmText: OK\n", s [2]);
 	}
@@ -226,7 +226,7 @@ public class JobTests {
 		string[] s = Screens (Host.Play ("ads off; " + Ready + "; " + Times (2, Lost) + "; wait 1; show; " + Lost + "; wait 1; show; click FreeOffer; show; click Wheel; wait 0.5; show", data));
 		Assert.DoesNotContain ("Offer", s [0]);
 		Assert.Contains ("FreeOffer", s [1]);
-		Assert.EndsWith ("buttons: Play, Shop, Language, Wheel, Sound, Leaderboard, Achievements, Share\ncups: Cup0 Cup1 Cup2\nsounds: celebrate\n", s [2]);
+		Assert.EndsWith ("buttons: Play, Shop, Language, Wheel, Sound, Leaderboard, Achievements, Share\ncups: Cup0 Cup1 Cup2\nball: under Cup1\nsounds: button, celebrate\n", s [2]);
 		Assert.Contains ("UIBalance: 80\n", s [3]);
 		string output = Host.Play ("wait 1.5; click WatchAdOffer; show; click CharacterOffer; click Wheel; wait 0.5; show", data);
 		s = Screens (output);
@@ -246,7 +246,7 @@ public class JobTests {
 		string[] s = Screens (output);
 		Assert.Contains ("scene: FORTUNE_WHEEL\nUIBalance: 0\nbuttons: Spin, WatchAd\n", s [0]);
 		Assert.Contains ("> click WatchAd\nAd: rewarded video shown\n", output);
-		Assert.Contains ("UIBalance: 25\nbuttons: Spin, WatchAd\nsounds: notEnoughRuby, celebrate\n", s [1]);
+		Assert.Contains ("UIBalance: 25\nbuttons: Spin, WatchAd\nsounds: button, notEnoughRuby, button, celebrate\n", s [1]);
 		Assert.Contains ("UIBalance: 125\nbuttons: Spin\n", s [2]);
 		Assert.Contains ("> click Spin\nAnalytics: Fortune_Wheel_Played\n", output);
 		Assert.Contains ("UIBalance: 25\nbuttons: \n", s [3]);
@@ -315,13 +315,13 @@ public class JobTests {
 		// The Play sprite button ignores presses under the update notice and a popup; the pressed UI
 		// buttons, the decorations' kicks and the shop's turning character run without an error.
 		string[] s = Screens (Host.Play ("click Play; wait 0.5; show; click CloseUpdate; wait 0.5; back; click Play; wait 0.5; show; back; wait 0.5; click Sound; click Sound; wait 8; click Play; wait 0.5; show; back; wait 1; click Shop; wait 0.5; swipe char3; wait 2; show"));
-		Assert.Contains ("buttons: CloseUpdate, Play\n", s [0]);
+		Assert.Contains ("buttons: CloseUpdate\n", s [0]);
 		Assert.EndsWith ("sounds: \n", s [0]);
 		Assert.Contains ("popup: EXIT\n", s [1]);
-		Assert.Contains ("buttons: Accept, Decline, Play\n", s [1]);
-		Assert.EndsWith ("sounds: \n", s [1]);
+		Assert.Contains ("buttons: Accept, Decline\n", s [1]);
+		Assert.EndsWith ("sounds: button\n", s [1]);
 		Assert.Contains ("buttons: \n", s [2]);
-		Assert.Contains ("sounds: button, bgSound\n", s [2]);
+		Assert.Contains ("sounds: button, button, bgSound\n", s [2]);
 		Assert.Contains ("NameHolder: Character 3\n", s [3]);
 	}
 
@@ -332,5 +332,6 @@ public class JobTests {
 		Assert.Contains ("Localize.GetTextValue = \n", output);
 		Assert.Contains ("Colors.RGB = RGBA(1, 0, 0.2, 1)\n", output);
 		Assert.EndsWith ("Localize.GetTextWithVariableKey = OUPS !\n", output);
+		Assert.Equal ("oops", Localize.GetVariablesName (Messages.oops));
 	}
 }
