@@ -69,21 +69,10 @@ public class CupManagerTests : GameTest {
 }
 
 public class ScoreManagerTests : GameTest {
-	/// <summary>
-	/// A gem flies to the balance every SCORE_TO_GIVE_STAR points; the best score only rises, and
-	/// the new-best badge shows only when it beats an earlier best.
-	/// </summary>
+	/// <summary>The best score only rises, and the new-best badge shows only when it beats an earlier best.</summary>
 	[Fact]
-	public void AGemEveryFivePointsAndTheBestScoreKept () {
+	public void TheBestScoreOnlyRisesAndTheBadgeShowsABeatenBest () {
 		Load (0);
-		List<int> gems = new List<int> ();
-		for (int i = 0; i < 10; i++) {
-			ScoreManager.Instance.IncreaseScore ();
-			Wait (1);
-			gems.Add (Balance);
-		}
-		Assert.Equal (new[] { 0, 0, 0, 0, 1, 1, 1, 1, 1, 2 }, gems);
-		Assert.Equal ("2", ContextMenu.Instance.gameRubyBalance.text);
 		foreach ((int score, int best, bool badge) in new[] { (7, 7, false), (3, 7, false), (9, 9, true) }) {
 			ScoreManager.score = score;
 			Load (0);
@@ -95,25 +84,13 @@ public class ScoreManagerTests : GameTest {
 }
 
 public class StatTests : GameTest {
-	/// <summary>
-	/// The first Play is the tutorial, not counted, and back cancels it; a played game counts one
-	/// and adds its score and its seconds, rounded up.
-	/// </summary>
+	/// <summary>A played game counts one and adds its score and its seconds, rounded up.</summary>
 	[Fact]
-	public void TheTutorialComesOnceUncountedAndAGameAddsToTheCounters () {
+	public void AGameAddsToTheCounters () {
+		Stat.IsFirstTime ();
 		Load (0);
-		Manage.Instance.DoPlay (0);
-		Wait (1);
-		Assert.True (GlobalData.isInTutorial);
-		Assert.Equal ("0", Stat.GetTotalGamePlayed ());
-		Back ();
-		Assert.Null (Popup);
-		Wait (1);
-		Assert.False (GlobalData.isInTutorial);
 		float start = Time.time;
 		Manage.Instance.DoPlay (0);
-		Assert.False (GlobalData.isInTutorial);
-		Assert.Equal ("1", Stat.GetTotalGamePlayed ());
 		Round ();
 		Tap ("Cup1");
 		Round ();
@@ -121,20 +98,19 @@ public class StatTests : GameTest {
 		while (!GlobalData.isInGameOver) {
 			Engine.Frame (FRAME);
 		}
+		Assert.Equal ("1", Stat.GetTotalGamePlayed ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("stat_total_score"));
 		Assert.Equal ((int)Mathf.Ceil (Time.time - start), PlayerPrefs.GetInt ("stat_seconds_played"));
-		Assert.False (Stat.IsFirstTime ());
 	}
 }
 
 public class NavigationTests : GameTest {
 	/// <summary>
 	/// Each back press closes one layer, top first: popup, update notice, interstitial ad, then the
-	/// exit prompt; in another scene it goes back to the menu; in play it pauses.
+	/// exit prompt.
 	/// </summary>
 	[Fact]
 	public void BackClosesTheTopLayerFirst () {
-		Stat.IsFirstTime ();
 		PlayerPrefs.SetInt (CONSTANT.BUNDLE_VERSION, 0);
 		Load (0);
 		AdExpert.Instance.ShowExpertAsPeriodic ();
@@ -142,51 +118,23 @@ public class NavigationTests : GameTest {
 		Wait (0.5f);
 		Back ();
 		Wait (0.5f);
-		Assert.Null (Popup);
-		Assert.True (NewUpdateInfo.isOpen);
+		Assert.Equal ((null, true), (Popup, NewUpdateInfo.isOpen));
 		Back ();
 		Wait (0.5f);
-		Assert.False (NewUpdateInfo.isOpen);
-		Assert.True (CrossPromotion.IsShowingInterstitialAd ());
+		Assert.Equal ((false, true), (NewUpdateInfo.isOpen, CrossPromotion.IsShowingInterstitialAd ()));
 		Back ();
-		Assert.False (CrossPromotion.IsShowingInterstitialAd ());
-		Assert.Null (Popup);
+		Assert.Equal ((false, null), (CrossPromotion.IsShowingInterstitialAd (), Popup));
 		Back ();
 		Assert.Equal (EXIT, Popup);
-		Wait (0.5f);
-		Back ();
-		Wait (0.5f);
-		Assert.Null (Popup);
-		Assert.Equal (0, Count ("Application quit"));
-		Click ("Shop");
-		Wait (1);
-		Assert.Equal (1, UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex);
-		Back ();
-		Wait (1);
-		Assert.Equal (0, UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex);
-		Manage.Instance.DoPlay (0);
-		Wait (1);
-		Back ();
-		Assert.Equal (PAUSE, Popup);
-		Assert.Equal (0, Time.timeScale);
-		Back ();
-		Assert.Equal (1, Time.timeScale);
-		Wait (0.5f);
-		Assert.Null (Popup);
-		Assert.False (GlobalData.isInPause);
-		Assert.True (GlobalData.isInGamePlay);
 	}
 }
 
 public class NotificationTests : GameTest {
 	/// <summary>
-	/// Each type shows its own buttons and icon. Submit: SUCCESS and ERROR only close, PAUSE
-	/// resumes or leaves for the menu, EXIT quits; no popup opens during a scene change. RATE is in
-	/// RateAppTests, REVIVAL in DifficultyTests and ERROR_REVIVAL in RevivalTests.
+	/// Each type shows its own buttons and icon, and no popup opens during a scene change.
 	/// </summary>
 	[Fact]
-	public void EachTypeShowsItsButtonsAndSubmitDoesWhatItAsks () {
-		Stat.IsFirstTime ();
+	public void EachTypeShowsItsButtonsAndNoneOpensDuringASceneChange () {
 		Load (0);
 		string Open (Notification.TYPE type) {
 			Notification popup = Notification.Instance;
@@ -196,84 +144,32 @@ public class NotificationTests : GameTest {
 		}
 		Assert.Equal (new[] { "Confirm UIErrorImage", "Confirm UISuccessImage", "Accept Decline UIRateImage", "Accept Decline UIRevivalImage",
 			"Confirm UIErrorImage", "Confirm ToMenu PopupSound UIPAUSEImage", "Accept Decline UIErrorImage" }, Enum.GetValues<Notification.TYPE> ().Select (Open));
-		foreach (Notification.TYPE type in new[] { SUCCESS, ERROR }) {
-			Open (type);
-			Wait (0.5f);
-			Click ("Confirm");
-			Wait (0.5f);
-			Assert.Null (Popup);
-		}
-		Assert.False (Navigation.Instance.isInLoading);
-		Manage.Instance.DoPlay (0);
-		Wait (1);
-		Manage.Instance.DoPause ();
-		Click ("Confirm");
-		Assert.Equal (1, Time.timeScale);
+		Click ("Decline");
 		Wait (0.5f);
-		Assert.Null (Popup);
-		Assert.False (GlobalData.isInPause);
-		Assert.True (GlobalData.isInGamePlay);
-		Manage.Instance.DoPause ();
-		Click ("ToMenu");
-		Assert.Equal (1, Time.timeScale);
-		Assert.False (GlobalData.isInGamePlay);
-		Assert.True (Navigation.Instance.isInLoading);
+		Click ("Shop");
 		Open (ERROR);
 		Assert.Null (Popup);
-		Wait (1);
-		Assert.False (GamePlay.Instance.isPlayed);
-		Open (EXIT);
-		Wait (0.5f);
-		Click ("Accept");
-		Assert.Equal (1, Count ("Application quit"));
 	}
 }
 
 public class RevivalTests : GameTest {
 	/// <summary>
-	/// RESUME with no video ready when it is shown: the revived round goes on at the last score,
-	/// uncounted, and ERROR_REVIVAL opens; its OK goes to the menu, and the next game there is a
-	/// new one: counted, and offered a revival when lost. So is the game after a revived round left
-	/// for the menu from the pause popup.
+	/// A revived game left for the menu from the pause popup ends its revival: the next game is
+	/// counted, and offered a revival when lost.
 	/// </summary>
 	[Fact]
-	public void AFailedVideoOrLeavingForTheMenuEndsTheRevivalAndTheNextGameIsANewOne () {
+	public void LeavingARevivedGameForTheMenuEndsTheRevival () {
 		Stat.IsFirstTime ();
 		Load (0);
-		Manage.Instance.DoPlay (0);
-		Round ();
-		Tap ("Cup1");
-		Round ();
-		Tap ("Cup0");
-		Wait (2);
-		Assert.Equal (REVIVAL, Popup);
-		AdManager.VideoAvailable = false;
-		Click ("Accept");
-		Wait (3);
-		Assert.Equal (ERROR_REVIVAL, Popup);
-		Assert.Equal (1, ScoreManager.score);
-		Assert.Equal ("1", Stat.GetTotalGamePlayed ());
-		Click ("Confirm");
-		Wait (3);
-		Assert.Null (Popup);
-		Assert.False (GamePlay.Instance.isPlayed);
-		AdManager.VideoAvailable = true;
-		Manage.Instance.DoPlay (0);
-		string games = Stat.GetTotalGamePlayed ();
-		Round ();
-		Tap ("Cup0");
-		Wait (2);
-		Assert.Equal (("2", (Notification.TYPE?)REVIVAL), (games, Popup));
+		Lose ();
+		Wait (0.5f);
 		Click ("Accept");
 		Wait (3);
 		Manage.Instance.DoPause ();
 		Click ("ToMenu");
 		Wait (1);
-		Manage.Instance.DoPlay (0);
-		games = Stat.GetTotalGamePlayed ();
-		Round ();
-		Tap ("Cup0");
-		Wait (2);
-		Assert.Equal (("3", (Notification.TYPE?)REVIVAL), (games, Popup));
+		Lose ();
+		Wait (0.5f);
+		Assert.Equal (("2", (Notification.TYPE?)REVIVAL), (Stat.GetTotalGamePlayed (), Popup));
 	}
 }

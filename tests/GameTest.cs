@@ -84,6 +84,20 @@ public abstract class GameTest : IDisposable {
 		Engine.Frame (FRAME);
 	}
 
+	/// <summary>Plays host commands in this process, so the test can read the live scene after them.</summary>
+	protected static void Play (string script) {
+		Console.SetIn (new StringReader (script.Replace ("; ", "\n")));
+		Program.Main (new[] { "--data", Application.persistentDataPath, "--seed", "1" });
+	}
+
+	/// <summary>Plays a round, taps a wrong cup and waits 1.5 s, while the game ends.</summary>
+	protected static void Lose () {
+		Manage.Instance.DoPlay (0);
+		Round ();
+		Tap ("Cup0");
+		Wait (1.5f);
+	}
+
 	/// <summary>
 	/// Runs frames until the cups stand still and can be tapped, and returns how many swaps were
 	/// made on the way; each swap trades the slots of two cups.

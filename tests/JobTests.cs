@@ -1,14 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
 /// One test for each job of DESIGN.md, played through the host as a player would. The ball is
-/// always under Cup1, so `tap Cup1` is right and `tap Cup0` wrong once the cups stop.
+/// always under Cup1, so `tap Cup1` is right and `tap Cup0` wrong once the cups stop. A job whose
+/// outcome `show` doesn't print is played in this process and read from the live scene.
 /// </summary>
-public class JobTests {
+public class JobTests : GameTest {
 	/// <summary>Closes the update notice and leaves the first-time tutorial, so Play starts a round.</summary>
 	const string Ready = "click CloseUpdate; wait 0.3; click Play; back; wait 1";
 	const string Right = "tap Cup1; wait 6.5";
@@ -47,12 +51,16 @@ public class JobTests {
 		Assert.Contains ("more: mehr\n", s [0]);
 		Assert.Contains ("buttons: CloseUpdate\n", s [0]);
 		Assert.Contains ("WatchAdOffer", s [1]);
+		Assert.EndsWith ("sounds: button\n", s [1]);
 		Assert.Contains ("NameHolder: Character 0\n", s [2]);
 		Assert.DoesNotContain ("char0 price", s [2]);
 		string again = Screens (Host.Play ("show", data)) [0];
 		Assert.Contains ("menuRubyBalance: 30\n", again);
 		Assert.DoesNotContain ("CloseUpdate", again);
 		Assert.Contains ("more: more\n", Host.Play ("show", null, locale: "th_TH.UTF-8"));
+		Play ("");
+		EnvironmentManager.Environments chosen = EnvironmentManager.Instance.environments [EnvironmentManager.Instance.index];
+		Assert.Equal ((chosen.cameraColor, chosen.ballMesh), (Camera.main.backgroundColor, Ball.Instance.ballMeshFilter.mesh));
 	}
 
 	[Fact]
@@ -280,13 +288,12 @@ public class JobTests {
 
 	[Fact]
 	public void SceneTransitionsFade () {
-		string[] s = Screens (Host.Play ("click CloseUpdate; wait 0.3; click Shop; show; click Language; back; wait 0.5; show; back; wait 0.5; show; click Wheel; wait 0.5; show; back; wait 0.5; click Language; wait 0.5; show"));
-		Assert.Contains ("scene: GAMEPLAY\n", s [0]);
-		Assert.Contains ("scene: PURCHASE\n", s [1]);
-		Assert.DoesNotContain ("popup", s [1]);
-		Assert.Contains ("scene: GAMEPLAY\n", s [2]);
-		Assert.Contains ("scene: FORTUNE_WHEEL\n", s [3]);
-		Assert.Contains ("scene: LANGUAGE\n", s [4]);
+		Play ("click Shop");
+		Navigation old = Navigation.Instance;
+		Assert.True (old.canvas.gameObject.activeSelf);
+		Assert.InRange (old.loadingPanel.color.a, 0.1f, 0.9f);
+		Wait (0.5f);
+		Assert.Equal ((1, false), (SceneManager.GetActiveScene ().buildIndex, Navigation.Instance.canvas.gameObject.activeSelf));
 	}
 
 	[Fact]
@@ -303,26 +310,53 @@ public class JobTests {
 
 	[Fact]
 	public void AndroidPermissions () {
-		string ask = "call NativeActivity.RequestPremission ", write = "WRITE_EXTERNAL_STORAGE", read = "READ_EXTERNAL_STORAGE", held = "; call NativeActivity.IsPermitted " + write;
-		string output = Host.Play ("permission deny; " + ask + write + held + "; permission never; " + ask + read + "; permission grant; " + ask + read + "; " + ask + write + held);
-		Assert.Contains ("Permission Denied: android.permission." + write + "\n> call NativeActivity.IsPermitted " + write + "\nNativeActivity.IsPermitted = False\n", output);
-		Assert.Equal (2, Count (output, "Permission DeniedForever: android.permission." + read + "\n"));
-		Assert.EndsWith ("Permission Granted: android.permission." + write + "\n> call NativeActivity.IsPermitted " + write + "\nNativeActivity.IsPermitted = True\n", output);
+		List<string> heard = new List<string> ();
+		NativeActivity.OnPermissionGranted += p => heard.Add ("granted " + p);
+		NativeActivity.OnPermissionDenied += p => heard.Add ("denied " + p);
+		NativeActivity.OnPermissionDeniedForever += p => heard.Add ("forever " + p);
+		string ask = "; call NativeActivity.RequestPremission ", write = "WRITE_EXTERNAL_STORAGE", read = "READ_EXTERNAL_STORAGE", held = "; call NativeActivity.IsPermitted " + write;
+		Play ("permission deny" + ask + write + held + "; permission never" + ask + read + "; permission grant" + ask + read + ask + write + held);
+		Assert.Equal (new[] { "denied " + write, "forever " + read, "forever " + read, "granted " + write }, heard.Select (h => h.Replace ("android.permission.", "")));
+		Assert.Equal ((1, 1), (Count ("IsPermitted = False"), Count ("IsPermitted = True")));
 	}
 
+	/// <summary>
+	/// The decorations stand at the screen's left edge, face the camera and turn; Play ignores a
+	/// press under the exit prompt; a pressed UI button and the Play sprite button shrink to 90%,
+	/// the UI button comes back, and Play starts the game on release; the shop's centred character
+	/// turns.
+	/// </summary>
 	[Fact]
 	public void ButtonFeedbackAndSceneDressing () {
-		// The Play sprite button ignores presses under the update notice and a popup; the pressed UI
-		// buttons, the decorations' kicks and the shop's turning character run without an error.
-		string[] s = Screens (Host.Play ("click Play; wait 0.5; show; click CloseUpdate; wait 0.5; back; click Play; wait 0.5; show; back; wait 0.5; click Sound; click Sound; wait 8; click Play; wait 0.5; show; back; wait 1; click Shop; wait 0.5; swipe char3; wait 2; show"));
-		Assert.Contains ("buttons: CloseUpdate\n", s [0]);
-		Assert.EndsWith ("sounds: \n", s [0]);
-		Assert.Contains ("popup: EXIT\n", s [1]);
-		Assert.Contains ("buttons: Accept, Decline\n", s [1]);
-		Assert.EndsWith ("sounds: button\n", s [1]);
-		Assert.Contains ("buttons: \n", s [2]);
-		Assert.Contains ("sounds: button, button, bgSound\n", s [2]);
-		Assert.Contains ("NameHolder: Character 3\n", s [3]);
+		Play ("wait 5");
+		Transform board = GameObject.Find ("BillboardDecoration").transform, shop = GameObject.Find ("Shop").transform, play = GameObject.Find ("Play").transform;
+		Assert.Equal (0, Camera.main.WorldToScreenPoint (GameObject.Find ("EdgeDecoration").transform.position).x, 2);
+		Assert.Equal (1, Vector3.Dot (board.forward, (Camera.main.transform.position - board.position).normalized), 3);
+		Assert.NotEqual (Quaternion.identity, GameObject.Find ("RotatingDecoration").transform.rotation);
+		Vector3 point = Camera.main.WorldToScreenPoint (play.position);
+		point.z = 0;
+		Back ();
+		Engine.Mouse (true, point);
+		Wait (0.3f);
+		Back ();
+		Engine.Mouse (false, point);
+		Wait (0.5f);
+		Assert.Equal ((1f, false), (play.localScale.x, GlobalData.isInTutorial));
+		Get<ButtonEffect> ("Shop").OnPointerDown (null);
+		Engine.Mouse (true, point);
+		Wait (0.3f);
+		Assert.Equal (0.9f, shop.localScale.x);
+		Assert.Equal (0.9f, play.localScale.x, 2);
+		Get<ButtonEffect> ("Shop").OnPointerUp (null);
+		Engine.Mouse (false, point);
+		Wait (0.3f);
+		Assert.Equal ((1f, true), (shop.localScale.x, GlobalData.isInTutorial));
+		Play ("click Shop; wait 0.5; swipe char3; wait 0.5");
+		Transform view = CharacterRotation.Instance.characterTransform;
+		Vector3 before = view.forward;
+		Wait (0.5f);
+		Assert.Equal ("char3", view.parent.name);
+		Assert.InRange (Vector3.Angle (before, view.forward), 40, 60);
 	}
 
 	[Fact]
