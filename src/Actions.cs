@@ -78,6 +78,7 @@ public class Actions : MonoBehaviour {
 			obj.startColor = new Color (1, 1, 1, Mathf.Lerp (alpha, aValue, t));
 			yield return null;
 		}
+		obj.startColor = new Color (1, 1, 1, aValue);
 		if (callBack != null) {
 			callBack ();
 		}
@@ -91,6 +92,7 @@ public class Actions : MonoBehaviour {
 			text.color = new Color (text.color.r, text.color.g, text.color.b, Mathf.Lerp (alpha, aValue, t));
 			yield return null;
 		}
+		text.color = new Color (text.color.r, text.color.g, text.color.b, aValue);
 		if (callBack != null) {
 			callBack ();
 		}
@@ -103,6 +105,7 @@ public class Actions : MonoBehaviour {
 			text.color = new Color (text.color.r, text.color.g, text.color.b, Mathf.Lerp (alpha, aValue, t));
 			yield return null;
 		}
+		text.color = new Color (text.color.r, text.color.g, text.color.b, aValue);
 		if (callBack != null) {
 			callBack ();
 		}
@@ -123,12 +126,17 @@ public class Actions : MonoBehaviour {
 		}
 	}
 
-	public static IEnumerator _FadeTo(Color image, float aValue, float duration, Action callBack = null) {
+	/// <summary>
+	/// Color is a value, so each step is handed to setColor.
+	/// </summary>
+	public static IEnumerator _FadeTo(Color image, float aValue, float duration, Action<Color> setColor, Action callBack = null) {
 		float alpha = image.a;
 		for (float t = 0f; t < 1f; t += Time.deltaTime / duration) {
 			image = new Color (image.r, image.g, image.b, Mathf.Lerp (alpha, aValue, t));
+			setColor (image);
 			yield return null;
 		}
+		setColor (new Color (image.r, image.g, image.b, aValue));
 		if (callBack != null) {
 			callBack ();
 		}
@@ -164,13 +172,14 @@ public class Actions : MonoBehaviour {
 			obj.GetComponent<SpriteRenderer> ().color = Color.Lerp (obj.GetComponent<SpriteRenderer> ().color, targetColor, t);
 			yield return null;
 		}
+		obj.GetComponent<SpriteRenderer> ().color = targetColor;
 		if (callBack != null) {
 			callBack ();
 		}
 	}
 
 	public static void RotateAgainstTarget(GameObject obj, GameObject target) {
-		var rot = Quaternion.LookRotation (obj.transform.position + target.transform.position, PV.FORWARD);
+		var rot = Quaternion.LookRotation (target.transform.position - obj.transform.position, PV.FORWARD);
 		rot.x = 0f;
 		rot.y = 0f;
 		obj.transform.rotation = Quaternion.Slerp(obj.transform.rotation, rot, Time.deltaTime * 8f);
@@ -207,7 +216,7 @@ public class Actions : MonoBehaviour {
 
 	public static IEnumerator _RotateBy(GameObject obj, Vector3 target, float duration, Action callBack = null) {
 		Quaternion startRotation = obj.transform.rotation;
-		Quaternion targetRotation =	Quaternion.Euler (new Vector3 (startRotation.x + target.x, startRotation.y + target.y, startRotation.z + target.z));
+		Quaternion targetRotation =	startRotation * Quaternion.Euler (target);
 		float t = 0f;
 		while (t < 1) {
 			t += Time.deltaTime / duration;
@@ -263,7 +272,7 @@ public class Actions : MonoBehaviour {
 			yield return null;
 		}
 
-		g.transform.localPosition = Vector3.Lerp(g.transform.localPosition, originalCamPos, duration);
+		g.transform.localPosition = originalCamPos;
 		yield return null;
 		if (callBack != null) {
 			callBack ();

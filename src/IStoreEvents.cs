@@ -45,7 +45,7 @@ public class IStoreEvents : MonoBehaviour
         }
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
         StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;

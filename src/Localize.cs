@@ -159,12 +159,11 @@ public class Localize : MonoBehaviour
         currentLanguageKeyPair.Clear ();
         currentLanguage = languageKey;
         PlayerPrefs.SetString(LANGUAGE_KEY, currentLanguage);
-        // Splits on Environment.NewLine, so a file saved with different line endings than the
-        // device uses may load as a single line.
-        string[] lineArrays = new string[GetAllText ().Split (new string[]{Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries).Length];
+        // Lines may end in \r\n or \n, whatever the device uses.
+        string[] lineArrays = new string[GetAllText ().Split (new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries).Length];
         for (int i = 0; i < lineArrays.Length; i++)
         {
-            lineArrays [i] = GetAllText ().Split (new string[]{Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries) [i];
+            lineArrays [i] = GetAllText ().Split (new string[]{"\r\n", "\n"}, StringSplitOptions.RemoveEmptyEntries) [i];
         }
 
         for (int i = 0; i < lineArrays.Length; i++)

@@ -96,8 +96,8 @@ public class Manage : MonoBehaviour {
 		for (int i = 0; i < CupManager.Instance.cups.Length; i++) {
 			Sequence sequence = DOTween.Sequence ();
 			sequence.Append (CupManager.Instance.cups [i].transform.DOLocalMoveY (0.27f, 0.35f));
-			sequence.Join (CupManager.Instance.cups [i].transform.DOLocalMoveY (0.23f, 0.35f));
-			sequence.Join (CupManager.Instance.cups [i].transform.DOLocalMoveY (0.27f, 0.35f));
+			sequence.Append (CupManager.Instance.cups [i].transform.DOLocalMoveY (0.23f, 0.35f));
+			sequence.Append (CupManager.Instance.cups [i].transform.DOLocalMoveY (0.27f, 0.35f));
 			sequence.SetLoops (-1, LoopType.Yoyo);
 		}
 

@@ -44,13 +44,13 @@ public class NativeActivity : MonoBehaviour
     /// </summary>
     public static bool IsPermitted(AndroidPermission permission)
     {
-        AndroidJavaClass permissionClass = new AndroidJavaClass(UNITY_PACKAGE_NAME + ".Permission");
+        using AndroidJavaClass permissionClass = new AndroidJavaClass(UNITY_PACKAGE_NAME + ".Permission");
         return permissionClass.CallStatic<bool>("hasPermission", GetPermissionString(permission));
     }
 
     public static void RequestPremission(AndroidPermission permission)
     {
-        AndroidJavaClass permissionClass = new AndroidJavaClass(UNITY_PACKAGE_NAME + ".Permission");
+        using AndroidJavaClass permissionClass = new AndroidJavaClass(UNITY_PACKAGE_NAME + ".Permission");
         permissionClass.CallStatic("requestPermission", GetPermissionString(permission));
     }
 

@@ -94,6 +94,16 @@ public class JobTests : GameTest {
 		Assert.Contains ("Play Games leaderboard YOUR_LEADERBOARD_ID: 2\n", output);
 		Assert.Contains ("menuScoreValue: 0\nmenuHighScoreValue: 2\n", s [2]);
 		Assert.Contains ("menuHighScoreValue: 2\n", Host.Play ("show", data));
+		// The lifted cups bob from 0.27 down to 0.23 and back.
+		Stat.IsFirstTime ();
+		Load (0);
+		Lose ();
+		float low = 1;
+		for (int i = 0; i < 30; i++) {
+			Engine.Frame (FRAME);
+			low = Math.Min (low, GameObject.Find ("Cup1").transform.localPosition.y);
+		}
+		Assert.Equal (0.23f, low, 3);
 	}
 
 	[Fact]

@@ -77,7 +77,7 @@ namespace DG.Tweening
 	public class Sequence : Tween
 	{
 		List<Tween> list = new List<Tween>();
-		float last;
+		float last, prev;
 		bool full;
 
 		internal Sequence() : base(null, 0, null, null) { }
@@ -106,9 +106,13 @@ namespace DG.Tweening
 		void Run(float pos, bool back)
 		{
 			if (pos >= dur) full = true;
+			// Only the tweens whose stretch the play head crossed since the last step move, so a
+			// finished tween doesn't set its end again while a later one on the same target runs.
+			float from = Math.Min(prev, pos), to = Math.Max(prev, pos);
+			prev = pos;
 			for (int i = 0; i < list.Count; i++) {
 				Tween t = list[back ? list.Count - 1 - i : i];
-				t.Goto(pos - t.at - t.delay);
+				if (t.at <= to && t.at + t.delay + t.Span >= from) t.Goto(pos - t.at - t.delay);
 			}
 		}
 	}

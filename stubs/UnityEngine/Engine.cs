@@ -209,6 +209,7 @@ namespace UnityEngine
 			c.destroyed = true;
 			if (c is MonoBehaviour m)
 			{
+				if (m.awoken) Send(m, "OnDestroy");
 				behaviours.Remove(m);
 				StopCoroutines(m);
 				invokes.RemoveAll(i => ReferenceEquals(i.owner, m));

@@ -178,7 +178,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Answered by the stand-in whose full type name is the Java class's name.</summary>
-	public class AndroidJavaClass
+	public class AndroidJavaClass : IDisposable
 	{
 		readonly Type type;
 
@@ -191,6 +191,8 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return (T)Call(methodName, args); }
 		object Call(string methodName, object[] args) { return type.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static).Invoke(null, args); }
+		// No Java handle stands behind the stand-in, so there is nothing to free.
+		public void Dispose() { }
 	}
 }
 
