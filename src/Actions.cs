@@ -129,14 +129,14 @@ public class Actions : MonoBehaviour {
 	/// <summary>
 	/// Color is a value, so each step is handed to setColor.
 	/// </summary>
-	public static IEnumerator _FadeTo(Color image, float aValue, float duration, Action<Color> setColor, Action callBack = null) {
-		float alpha = image.a;
+	public static IEnumerator _FadeTo(Color color, float aValue, float duration, Action<Color> setColor, Action callBack = null) {
+		float alpha = color.a;
 		for (float t = 0f; t < 1f; t += Time.deltaTime / duration) {
-			image = new Color (image.r, image.g, image.b, Mathf.Lerp (alpha, aValue, t));
-			setColor (image);
+			color = new Color (color.r, color.g, color.b, Mathf.Lerp (alpha, aValue, t));
+			setColor (color);
 			yield return null;
 		}
-		setColor (new Color (image.r, image.g, image.b, aValue));
+		setColor (new Color (color.r, color.g, color.b, aValue));
 		if (callBack != null) {
 			callBack ();
 		}

@@ -5,9 +5,9 @@ public class CMath {
 	/// Signed angle in degrees, from -180 to 180. It is negative when the cross product's y is
 	/// below 0.
 	/// </summary>
-	public static float GetAngle(Vector3 angle1, Vector3 angel2) {
-		float angle = Vector3.Angle (angle1, angel2);
-		if (Vector3.Cross (angle1, angel2).y < 0)
+	public static float GetAngle(Vector3 from, Vector3 to) {
+		float angle = Vector3.Angle (from, to);
+		if (Vector3.Cross (from, to).y < 0)
 			angle = -angle;
 		return angle;
 	}

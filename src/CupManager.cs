@@ -16,11 +16,11 @@ public class CupManager : MonoBehaviour
     private int a, b;
     private Vector3 aTarget, bTarget;
     private LOCATIONS aCurrentLocation;
-    private LOCATIONS bCurrentLocations;
+    private LOCATIONS bCurrentLocation;
 
     private bool isBusy = false;
 
-    private bool added4thBall, added5thBall;
+    private bool added4thCup, added5thCup;
 
     private static readonly Vector3 farLeftPosition = new Vector3(-1, 0, 0);
     private static readonly Vector3 positionLeft = new Vector3(-0.5f, 0, 0);
@@ -76,18 +76,18 @@ public class CupManager : MonoBehaviour
     /// </summary>
     public void AddCups(int numberOfCups)
     {
-        if (numberOfCups >= 4 && !added4thBall)
+        if (numberOfCups >= 4 && !added4thCup)
         {
-            added4thBall = true;
+            added4thCup = true;
 
             CameraMove.Instance.MoveCamera(2);
             cups[3].gameObject.SetActive(true);
             cups[3].transform.DOLocalMoveX(-1, 0.1f, true);
         }
 
-        if (numberOfCups >= 5 && !added5thBall)
+        if (numberOfCups >= 5 && !added5thCup)
         {
-            added5thBall = true;
+            added5thCup = true;
 
             CameraMove.Instance.MoveCamera(3);
             cups[4].gameObject.SetActive(true);
@@ -116,10 +116,10 @@ public class CupManager : MonoBehaviour
         }
 
         aCurrentLocation = cups[a].location;
-        bCurrentLocations = cups[b].location;
+        bCurrentLocation = cups[b].location;
 
         // Cross-assignment: a moves to b's slot and b moves to a's slot, so the two swap places.
-        switch (bCurrentLocations)
+        switch (bCurrentLocation)
         {
             case LOCATIONS.FAR_LEFT: aTarget = farLeftPosition; break;
             case LOCATIONS.LEFT: aTarget = positionLeft; break;
@@ -138,7 +138,7 @@ public class CupManager : MonoBehaviour
         }
 
         // The opposite third arguments (1 and -1) tell the two cups apart during the swap.
-        cups[a].DoMove(aTarget, bCurrentLocations, 1);
+        cups[a].DoMove(aTarget, bCurrentLocation, 1);
         cups[b].DoMove(bTarget, aCurrentLocation, -1);
 
         isBusy = false;

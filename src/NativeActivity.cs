@@ -58,9 +58,9 @@ public class NativeActivity : MonoBehaviour
     /// The enum member name must match the Android constant exactly, e.g. CAMERA becomes
     /// "android.permission.CAMERA".
     /// </summary>
-    private static string GetPermissionString(AndroidPermission permittion)
+    private static string GetPermissionString(AndroidPermission permission)
     {
-        return "android.permission." + permittion.ToString();
+        return "android.permission." + permission.ToString();
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class Navigation : MonoBehaviour
     /// <summary>
     /// When false, the new scene must call EndLoadingLevel itself or the loading panel stays up.
     /// </summary>
-    private bool isToEndAutomateically = false;
+    private bool isToEndAutomatically = false;
 
     public float loadingSpeed = 0.1f;
 
@@ -153,7 +153,7 @@ public class Navigation : MonoBehaviour
     IEnumerator StartLoading(int level, bool autoEnd)
     {
         isInLoading = true;
-        isToEndAutomateically = autoEnd;
+        isToEndAutomatically = autoEnd;
         canvas.gameObject.SetActive(true);
 
         Color loadingPanelColor = loadingPanel.color;
@@ -172,7 +172,7 @@ public class Navigation : MonoBehaviour
 
         // Resets to automatic ending so the next LoadLevel default applies even after a manual
         // end.
-        isToEndAutomateically = true;
+        isToEndAutomatically = true;
         isInLoading = false;
     }
 
@@ -197,7 +197,7 @@ public class Navigation : MonoBehaviour
     /// </summary>
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (isToEndAutomateically)
+        if (isToEndAutomatically)
         {
             EndLoadingLevel();
         }
