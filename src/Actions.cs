@@ -85,8 +85,7 @@ public class Actions : MonoBehaviour {
 	}
 
 	public static IEnumerator _FadeTo(Text text, float aValue, float duration, Action callBack = null) {
-		Color c = text.color;
-		float alpha = c.a;
+		float alpha = text.color.a;
 		for (float t = 0f; t < 1f; t += Time.deltaTime / duration) {
 			// RGB is re-read every frame, so other colour changes made during the fade are kept.
 			text.color = new Color (text.color.r, text.color.g, text.color.b, Mathf.Lerp (alpha, aValue, t));
@@ -99,8 +98,7 @@ public class Actions : MonoBehaviour {
 	}
 
 	public static IEnumerator _FadeTo(TextMesh text, float aValue, float duration, Action callBack = null) {
-		Color c = text.color;
-		float alpha = c.a;
+		float alpha = text.color.a;
 		for (float t = 0f; t < 1f; t += Time.deltaTime / duration) {
 			text.color = new Color (text.color.r, text.color.g, text.color.b, Mathf.Lerp (alpha, aValue, t));
 			yield return null;

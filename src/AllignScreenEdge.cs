@@ -12,8 +12,7 @@ public class AllignScreenEdge : MonoBehaviour {
 		if (se == ScreenEdge.Left) {
 			// A screen z of 0 means zero distance from the camera.
 			Vector3 newPosition = Camera.main.ScreenToWorldPoint (new Vector3 (0, Screen.height * 0.5f, 0));
-			Vector3 vector = transform.position;
-			newPosition.y = vector.y;
+			newPosition.y = transform.position.y;
 			transform.position = newPosition;
 			return;
 		}

@@ -67,7 +67,7 @@ public class ButtonSprite : MonoBehaviour {
 			StartCoroutine(ZoomTo(this.gameObject, new Vector3(localScale.x * 0.9f, localScale.y * 0.9f, localScale.z), 0.1f));
 		}
 		else if (isRelease && this.gameObject.activeSelf) {
-			StartCoroutine(ZoomTo(this.gameObject, new Vector3(localScale.x, localScale.y, localScale.z), 0.1f));
+			StartCoroutine(ZoomTo(this.gameObject, localScale, 0.1f));
 		}
 	}
 

@@ -20,6 +20,6 @@ public class CMath {
 	/// For example, 3 of 12 gives 25.
 	/// </summary>
 	public static float GetPercentage(int value, int percentageValue) {
-		return (((float) value / (float) percentageValue) * 100f);
+		return (((float) value / percentageValue) * 100f);
 	}
 }

@@ -123,7 +123,7 @@ public class Cup : MonoBehaviour {
 		seq.Join (transform.DORotate (GamePlay.finalRotation, 0.35f));
 		// A two-loop yoyo lifts and lowers the cup. This happens on the opening reveal and on a
 		// correct tap. A wrong cup and the game-over reveal stay lifted.
-		if((!moveEnd && !result && !isToShowAll) || (moveEnd && result != false)){
+		if((!moveEnd && !result && !isToShowAll) || (moveEnd && result)){
 			seq.SetLoops (2, LoopType.Yoyo);
 		}
         if(isToShowAll) {

@@ -75,7 +75,7 @@ public class Notification : TimeScaleIndependentUpdate
         StartCoroutine(_ShowingProgressBar((bool isShown) =>
         {
             // Called only after both zoom steps, about 0.4 s in total.
-            isShowing((isShown) ? true : false);
+            isShowing(isShown);
         }));
     }
 

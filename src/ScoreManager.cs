@@ -46,8 +46,7 @@ public class ScoreManager : MonoBehaviour
 
 	public void SaveHighScore()
 	{
-		int highScore = 0;
-		highScore = PlayerPrefs.GetInt("key_hs");
+		int highScore = PlayerPrefs.GetInt("key_hs");
 
 		if(score > highScore)
 		{

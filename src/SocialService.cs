@@ -153,7 +153,7 @@ public static void LogOut()
 	
 	private static bool IsAlreadyLoggedIn()
 	{
-		return PlayerPrefs.GetInt ("CS_IS_LOGGED_IN") == 0 ? true : false;
+		return PlayerPrefs.GetInt ("CS_IS_LOGGED_IN") == 0;
 	}
 	
 	private static void SetLoginStatus(bool loggedIn)
@@ -164,7 +164,7 @@ public static void LogOut()
 
 private static bool IsAchievementAlreadyUnlocked(string id)
 {		
-		return PlayerPrefs.GetInt(id, 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt(id, 0) == 1;
 }
 
 
