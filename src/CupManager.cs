@@ -82,7 +82,7 @@ public class CupManager : MonoBehaviour
 
             CameraMove.Instance.MoveCamera(2);
             cups[3].gameObject.SetActive(true);
-            cups[3].transform.DOLocalMoveX(-1, 0.1f, true);
+            cups[3].transform.DOLocalMoveX(farLeftPosition.x, 0.1f, true);
         }
 
         if (numberOfCups >= 5 && !added5thCup)
@@ -91,7 +91,7 @@ public class CupManager : MonoBehaviour
 
             CameraMove.Instance.MoveCamera(3);
             cups[4].gameObject.SetActive(true);
-            cups[4].transform.DOLocalMoveX(1, 0.1f, true);
+            cups[4].transform.DOLocalMoveX(farPositionRight.x, 0.1f, true);
         }
     }
 

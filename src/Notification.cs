@@ -353,7 +353,7 @@ public class Notification : TimeScaleIndependentUpdate
     private void ShowingPopUP()
     {
         canvas.SetActive(true);
-        // Alpha of 255 is far above the 0 to 1 colour range, so the panel is simply fully opaque.
+        // Colors.Alpha takes alpha on the 0 to 255 scale, so 255 makes the panel fully opaque.
         NotificationPanel.color = Colors.Alpha(NotificationPanel.color, 255f);
         UIParentPopUp.transform.localScale = PV.V_1_1_1;
     }

@@ -33,7 +33,7 @@ public class ScoreManager : MonoBehaviour
 		score++;
 		SoundManager.Instance.PlaySound(SoundManager.Instance.point1);
 		ContextMenu.Instance.gamePlayScore.transform.DOScale(new Vector3(1.5f,1.5f,1.5f),0.1f).SetDelay(0.35f).OnComplete(() => ContextMenu.Instance.gamePlayScore.text = score.ToString());
-		ContextMenu.Instance.gamePlayScore.transform.DOScale(new Vector3(1,1,1),0.1f).SetDelay(0.45f);
+		ContextMenu.Instance.gamePlayScore.transform.DOScale(PV.V_1_1_1,0.1f).SetDelay(0.45f);
 
 		SocialService.Instance.UnlockAchivementCheck();
 
@@ -108,6 +108,6 @@ public class ScoreManager : MonoBehaviour
 		starSpriteRenderer.DOFade(0,0.85f).SetDelay(0.25f);
 
 		ContextMenu.Instance.gameRubyInfo.transform.DOScale(new Vector3(1.5f,1.5f,1.5f),0.1f).SetDelay(0.35f).OnComplete(()=>GiveCurrency());
-		ContextMenu.Instance.gameRubyInfo.transform.DOScale(new Vector3(1,1,1),0.1f).SetDelay(0.45f);
+		ContextMenu.Instance.gameRubyInfo.transform.DOScale(PV.V_1_1_1,0.1f).SetDelay(0.45f);
 	}
 }
